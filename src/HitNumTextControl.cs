@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HitNumTextControl : MonoBehaviour {
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+}
