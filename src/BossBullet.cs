@@ -56,7 +56,7 @@ public class BossBullet : MonoBehaviour
 
         yield return null;
 
-        EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.Boss4Bullet);
+        EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
     }
 
     void Update()
@@ -81,7 +81,7 @@ public class BossBullet : MonoBehaviour
         timer += Time.deltaTime;
         if (timer >= 10 && goods == 0)
         {
-            EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.Boss4Bullet);
+            EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
         }
     }
 
@@ -97,7 +97,7 @@ public class BossBullet : MonoBehaviour
             switch (goods)
             {
                 case 0://如果是布偶就跟之前一样
-                    EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.Boss4Bullet);
+                    EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
 
                     break;
 
@@ -123,7 +123,7 @@ public class BossBullet : MonoBehaviour
 
             if (goods == 0)
             {
-                EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.Boss4Bullet);
+                EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
             }
             else if (goods == 2)
             {

@@ -23,6 +23,7 @@ public enum BulletType
     addAtk,//增加自身伤害
     addHp,//恢复HP
     formerBullet,//最先前一颗子弹
+    none,//无效果
 }
 public class BulletBuff : MonoBehaviour
 {

@@ -11,6 +11,7 @@ public enum GameMode
     GameCatchMonster,//捕捉怪物
     GameEditMap,//编辑地图
     GameTest,//面板里面的测试模式
+    GameTryOnMap,//试玩地图
 }
 
 

@@ -1,0 +1,156 @@
+// Helpers the scene builders share: make objects, add components, set inspector fields, blank art.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+static class B
+{
+	const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	// A GameObject under parent with the given components (a RectTransform when one of them is UI).
+	public static GameObject Go(string name, Transform parent, params Type[] comps)
+	{
+		bool ui = Array.Exists(comps, IsUi) || (parent != null && parent is RectTransform);
+		var go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		foreach (Type t in comps) go.AddComponent(t);
+		return go;
+	}
+
+	static bool IsUi(Type t) => t == typeof(RectTransform) || t == typeof(Canvas) || t.Namespace == "UnityEngine.UI";
+
+	public static T Add<T>(string name, Transform parent) where T : Component => Go(name, parent, typeof(T)).GetComponent<T>();
+
+	// A root that stays asleep while it is built; Wake activates it (Awake/OnEnable run in hierarchy order).
+	public static Transform Root(string name, bool keep = false)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		if (keep) Object.DontDestroyOnLoad(go);
+		return go.transform;
+	}
+
+	public static GameObject At(this GameObject go, float x, float y, float z = 0)
+	{
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	public static GameObject Off(this GameObject go)
+	{
+		go.SetActive(false);
+		return go;
+	}
+
+	public static GameObject Tag(this GameObject go, string tag, string layer = null)
+	{
+		if (tag != null) go.tag = tag;
+		if (layer != null) go.layer = LayerMask.NameToLayer(layer);
+		return go;
+	}
+
+	// A box collider (trigger or solid) on go.
+	public static GameObject Box(this GameObject go, float w, float h, bool trigger, float cy = 0)
+	{
+		var box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(w, h, 2);
+		box.center = new Vector3(0, cy, 0);
+		box.isTrigger = trigger;
+		return go;
+	}
+
+	public static FieldInfo Field(Type t, string name)
+	{
+		for (; t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, Inst | BindingFlags.DeclaredOnly);
+			if (f != null) return f;
+		}
+		throw new MissingFieldException(name);
+	}
+
+	// Sets inspector fields: Set(c, "a", 1, "b", obj, ...).
+	public static T Set<T>(this T o, params object[] pairs)
+	{
+		for (int i = 0; i < pairs.Length; i += 2) Field(o.GetType(), (string)pairs[i]).SetValue(o, pairs[i + 1]);
+		return o;
+	}
+
+	public static object Get(object o, string field) => Field(o.GetType(), field).GetValue(o);
+
+	// Fills every empty serialized field of c that holds engine things with a blank placeholder: a child
+	// object named after the field (with the component the field wants), an empty asset, an empty list.
+	// Arrays that are set but hold nulls get their elements filled the same way.
+	public static T Fill<T>(this T c, params string[] skip) where T : Component
+	{
+		for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(Inst | BindingFlags.DeclaredOnly))
+			{
+				if (Array.IndexOf(skip, f.Name) >= 0 || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+					|| f.GetCustomAttribute<HideInInspector>() != null) continue;
+				object v = f.GetValue(c);
+				Type ft = f.FieldType;
+				if (ft.IsArray && v != null)
+				{
+					var arr = (Array)v;
+					for (int i = 0; i < arr.Length; i++)
+						if (arr.GetValue(i) == null) arr.SetValue(Blank(ft.GetElementType(), f.Name + i, c.transform), i);
+				}
+				else if (v == null && ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+				else if (v == null) f.SetValue(c, Blank(ft, f.Name, c.transform));
+			}
+		return c;
+	}
+
+	// A blank thing of type t: a child object for GameObject/Transform/engine components, an empty asset.
+	public static object Blank(Type t, string name, Transform parent)
+	{
+		if (t == typeof(GameObject)) return Go(name, parent);
+		if (t == typeof(Transform)) return Go(name, parent).transform;
+		if (t == typeof(RectTransform)) return Go(name, parent, typeof(RectTransform)).transform;
+		if (t == typeof(Sprite)) return Art.Sprite();
+		if (t == typeof(AudioClip)) return Art.Clip(name);
+		if (t == typeof(Material)) return Art.Mat();
+		if (t == typeof(Texture) || t == typeof(Texture2D)) return Art.Tex();
+		if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly && !t.IsAbstract)
+			return Go(name, parent, t).GetComponent(t);
+		return null;
+	}
+
+	// n children of parent named name0.., each with component T.
+	public static T[] Many<T>(string name, Transform parent, int n) where T : Component
+	{
+		var a = new T[n];
+		for (int i = 0; i < n; i++) a[i] = (T)Blank(typeof(T), name + i, parent);
+		return a;
+	}
+
+	public static GameObject[] Objs(string name, Transform parent, int n, bool active = true)
+	{
+		var a = new GameObject[n];
+		for (int i = 0; i < n; i++) a[i] = Go(name + i, parent);
+		if (!active) foreach (GameObject g in a) g.SetActive(false);
+		return a;
+	}
+
+	public static Sprite[] Sprites(int n)
+	{
+		var a = new Sprite[n];
+		for (int i = 0; i < n; i++) a[i] = Art.Sprite();
+		return a;
+	}
+}
+
+// Blank placeholders for art: assets with nothing in them.
+static class Art
+{
+	public static Sprite Sprite() => new Sprite { texture = Tex(), rect = new Rect(0, 0, 4, 4) };
+	public static Texture2D Tex() => new Texture2D(4, 4);
+	public static AudioClip Clip(string name) => AudioClip.Create(name, 1, 1, 44100, false);
+	public static Material Mat() => new Material(Shader.Find("Standard"));
+}

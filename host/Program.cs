@@ -1,0 +1,181 @@
+// The start: boots the game on the stand-in engine, then reads typed commands, one a line, from the
+// script file given as the first argument or from standard input.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+
+	public static int Main(string[] args)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Boot.Start();
+		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+		string line;
+		while ((line = input.ReadLine()) != null)
+			if (!Run(line.Trim())) break;
+		return 0;
+	}
+
+	// Runs one command; false on quit.
+	public static bool Run(string line)
+	{
+		if (line == "" || line.StartsWith("#")) return true;
+		string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+		string arg = w.Length > 1 ? w[1].Trim() : "";
+		try
+		{
+			switch (w[0])
+			{
+				case "quit": return false;
+				case "scene":
+					if (arg == "") { Console.WriteLine(SceneManager.GetActiveScene().name); break; }
+					Match m = Regex.Match(arg, @"^Level(\d+)_(\d+)$");
+					if (m.Success)
+					{
+						// What the map screen does before it opens a level.
+						GameData.zhangID = int.Parse(m.Groups[1].Value);
+						GameData.guanID = GameData.zhangID * 12 + int.Parse(m.Groups[2].Value);
+					}
+					SceneManager.LoadScene(arg);
+					Engine.Step(1);
+					if (SceneManager.GetActiveScene().name != arg) Console.WriteLine("error: no scene " + arg);
+					break;
+				case "frames": Engine.Step(int.Parse(arg)); break;
+				case "key": Input.SetKey(Key(arg), true); break;
+				case "keyup": Input.SetKey(Key(arg), false); break;
+				case "axis":
+					string[] a = arg.Split(' ');
+					float v = float.Parse(a[1]);
+					ETCInput.SetAxis(a[0], v);
+					Input.SetAxis(a[0], v);
+					break;
+				case "button":
+					string[] b = arg.Split(' ');
+					ETCInput.SetButton(b[0], b[1] == "1");
+					break;
+				case "click": Click(arg); break;
+				case "show": Console.WriteLine(arg + " = " + Format(Eval(arg))); break;
+				default: Console.WriteLine("error: unknown command " + w[0]); break;
+			}
+		}
+		catch (Exception e)
+		{
+			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+			Console.WriteLine("error: " + line + ": " + e.GetType().Name + ": " + e.Message);
+		}
+		return true;
+	}
+
+	static KeyCode Key(string name) => (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+
+	// click Component.method [arg]: what a UI button wired to that handler does. A Button whose onClick
+	// calls the handler is pressed; a Toggle field named after a setX handler flips first.
+	static void Click(string arg)
+	{
+		string[] w = arg.Split(new[] { ' ' }, 2);
+		int dot = w[0].LastIndexOf('.');
+		string method = w[0].Substring(dot + 1);
+		Type type = FindType(w[0].Substring(0, dot));
+		object target = Live(type);
+		foreach (Button button in Engine.All<Button>())
+			if (button.gameObject.activeInHierarchy && ((List<UnityEngine.Events.UnityAction>)B.Get(button.onClick, "listeners"))
+				.Any(l => l.Target == target && l.Method.Name == method))
+			{
+				button.onClick.Invoke();
+				return;
+			}
+		MethodInfo mi = type.GetMethods(All).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (w.Length > 1 ? 1 : 0))
+			?? throw new MissingMethodException(type.Name + "." + method);
+		if (method.StartsWith("set") && type.GetField(method.Substring(3).ToLower(), All)?.GetValue(target) is Toggle toggle) toggle.isOn = !toggle.isOn;
+		mi.Invoke(mi.IsStatic ? null : target, w.Length > 1 ? new[] { Convert(w[1], mi.GetParameters()[0].ParameterType) } : null);
+	}
+
+	// The live component of a type: an active one if there is one.
+	static object Live(Type type)
+	{
+		var found = (object[])typeof(Engine).GetMethod("All").MakeGenericMethod(type).Invoke(null, null);
+		return found.FirstOrDefault(c => ((Component)c).gameObject.activeInHierarchy) ?? found.FirstOrDefault()
+			?? throw new Exception("no live " + type.Name);
+	}
+
+	static Type FindType(string name)
+	{
+		Type[] types = { typeof(GameData), typeof(GameObject), typeof(Image), typeof(SceneManager) };
+		foreach (Type a in types)
+			foreach (Type t in a.Assembly.GetTypes())
+				if (t.Name == name && !t.IsNested) return t;
+		throw new Exception("no type " + name);
+	}
+
+	// Evaluates Type.member.member[index].method()... : a static member of the type, else a member of
+	// its live component.
+	public static object Eval(string path)
+	{
+		MatchCollection parts = Regex.Matches(path, @"(\w+)(\(([^)]*)\))?((\[[^\]]+\])*)");
+		Type type = FindType(parts[0].Groups[1].Value);
+		object cur = null;
+		bool isStatic = true;
+		for (int i = 1; i < parts.Count; i++)
+		{
+			Match p = parts[i];
+			string name = p.Groups[1].Value;
+			Type t = isStatic ? type : cur?.GetType() ?? throw new NullReferenceException(parts[i - 1].Groups[1].Value + " is null");
+			MemberInfo mem = t.GetMember(name, All).FirstOrDefault(x => !isStatic || IsStatic(x));
+			if (mem == null && isStatic && typeof(Component).IsAssignableFrom(type))
+			{
+				cur = Live(type);
+				isStatic = false;
+				t = cur.GetType();
+				mem = t.GetMember(name, All).FirstOrDefault();
+			}
+			object self = isStatic ? null : cur;
+			if (mem is FieldInfo f) cur = f.GetValue(self);
+			else if (mem is PropertyInfo pi) cur = pi.GetValue(self);
+			else if (mem is MethodInfo)
+			{
+				string[] args = p.Groups[3].Value == "" ? new string[0] : p.Groups[3].Value.Split(',');
+				MethodInfo mi = t.GetMethods(All).First(x => x.Name == name && x.GetParameters().Length == args.Length);
+				cur = mi.Invoke(self, args.Select((s, k) => Convert(s.Trim(), mi.GetParameters()[k].ParameterType)).ToArray());
+			}
+			else throw new MissingMemberException(t.Name + "." + name);
+			isStatic = false;
+			foreach (Match ix in Regex.Matches(p.Groups[4].Value, @"\[([^\]]+)\]"))
+			{
+				string key = ix.Groups[1].Value;
+				if (cur is IList list) cur = list[int.Parse(key)];
+				else if (cur is IDictionary dict) cur = dict[Convert(key, cur.GetType().GetGenericArguments()[0])];
+				else throw new Exception("cannot index " + name);
+			}
+		}
+		return isStatic ? Live(type) : cur;
+	}
+
+	static bool IsStatic(MemberInfo m) => m is FieldInfo f ? f.IsStatic : m is PropertyInfo p ? p.GetMethod.IsStatic : m is MethodInfo mi && mi.IsStatic;
+
+	static object Convert(string s, Type t)
+	{
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t == typeof(string)) return s;
+		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+	}
+
+	public static string Format(object v)
+	{
+		if (v == null || (v is UnityEngine.Object o && o == null)) return "null";
+		if (v is string || v is UnityEngine.Object) return v.ToString();
+		if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
+		if (v is IFormattable f) return f.ToString(null, CultureInfo.InvariantCulture);
+		return v.ToString();
+	}
+}

@@ -1,0 +1,42 @@
+// Stands in for UnityEngine.WWW: a real HTTP GET (System.Net.Http) that a coroutine waits on until the answer arrives.
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : CustomYieldInstruction
+	{
+		static readonly HttpClient client = new HttpClient();
+
+		readonly Task request;
+
+		public string text { get; private set; }
+
+		public string error { get; private set; }
+
+		public override bool keepWaiting => !request.IsCompleted;
+
+		public WWW(string url)
+		{
+			GameServer.ServeAt(url);
+			request = get(url);
+		}
+
+		async Task get(string url)
+		{
+			try
+			{
+				using (HttpResponseMessage answer = await client.GetAsync(url))
+				{
+					text = await answer.Content.ReadAsStringAsync();
+					if (!answer.IsSuccessStatusCode)
+						error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
+				}
+			}
+			catch (HttpRequestException e)
+			{
+				error = e.Message;
+			}
+		}
+	}
+}
