@@ -34,10 +34,6 @@ static class Anim
 		for (int g = 0; g < all.Length; g++)
 		{
 			var c = new AnimatorController { name = "gun_action" + g };
-			foreach (string p in new[] { "speed", "angle", "attackType" }) c.AddParameter(p, AnimatorControllerParameterType.Float);
-			foreach (string p in new[] { "isGround", "fire", "knife" }) c.AddParameter(p, AnimatorControllerParameterType.Bool);
-			foreach (string p in new[] { "onstage", "reload", "boom", "jump", "jump2", "crouchKnife", "win", "die" })
-				c.AddParameter(p, AnimatorControllerParameterType.Trigger);
 			AnimatorState idle = State(c, "idle", 1, true), run = State(c, "run", 1, true);
 			idle.AddTransition(run).AddCondition(AnimatorConditionMode.Greater, 0.1f, "speed");
 			run.AddTransition(idle).AddCondition(AnimatorConditionMode.Less, 0.1f, "speed");
@@ -50,6 +46,14 @@ static class Anim
 			all[g] = c;
 		}
 		return all;
+	}
+
+	// A one-state controller with the IK pass on (OnAnimatorIK each frame).
+	public static RuntimeAnimatorController IK()
+	{
+		var c = new AnimatorController { name = "ik", iKPass = true };
+		State(c, "idle", 1, true);
+		return c;
 	}
 
 	// Any state -> s when the condition holds; s -> back at its end (when back is given).

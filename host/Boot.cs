@@ -89,7 +89,9 @@ public static class Boot
 		GameObject look = Go("LookAt", root).At(2, 2, 2);
 		var targets = look.AddComponent<LookAtObj>().Set("rightHandObj", Go("rightHand", look.transform).At(0.5f, 0).transform,
 			"leftHandObj", Go("leftHand", look.transform).At(-0.5f, 0).transform, "lookObj", Go("look", look.transform).At(0, 1).transform);
-		Go("IKModel", root, typeof(Animator)).At(2, 0, 2).AddComponent<IKControl>().Set("ikActive", true, "lobj", targets,
+		GameObject ik = Go("IKModel", root, typeof(Animator)).At(2, 0, 2);
+		ik.GetComponent<Animator>().runtimeAnimatorController = Anim.IK();
+		ik.AddComponent<IKControl>().Set("ikActive", true, "lobj", targets,
 			"rightHandObj", targets.rightHandObj, "leftHandObj", targets.leftHandObj, "lookObj", targets.lookObj);
 		Go("ViewportCamera", root, typeof(Camera)).AddComponent<UIViewport>().Set("sourceCamera", main.GetComponent<Camera>(),
 			"topLeft", Go("topLeft", root).At(-3, 4).transform, "bottomRight", Go("bottomRight", root).At(3, 0).transform, "fullSize", 6f);

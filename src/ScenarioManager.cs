@@ -28,7 +28,6 @@ public class ScenarioManager : MonoBehaviour {
 
     void Awake() {
         _Instance = this;
-        constraintClick = new ScenarioConstraintClick(clickMask);
     }
 
     //显示对话剧情，结束后执行dele
@@ -48,6 +47,9 @@ public class ScenarioManager : MonoBehaviour {
 
     //只能点击tran，点击后执行dele
     public void ShowClickScenario(Transform tran, ScenarioDele dele) {
+        if (constraintClick == null) {
+            constraintClick = new ScenarioConstraintClick(clickMask);
+        }
         canvas.SetActive(true);
         isClick = true;
         constraintClick.ShowConstraintClick(tran, () => {
