@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static int targetFrameRate = -1;
-		public static event Action quitting;
 
 		// GAME_DATA_PATH if set, else a folder under the user's local application data.
 		public static string persistentDataPath
@@ -26,7 +25,6 @@ namespace UnityEngine
 		}
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
-		public static void Quit() { quitting?.Invoke(); }
 	}
 
 	public static class Screen
@@ -50,7 +48,6 @@ namespace UnityEngine
 	{
 		static readonly Logger theLogger = new Logger();
 		public static ILogger logger => theLogger;
-		public static ILogger unityLogger => theLogger;
 
 		static void Write(string kind, object message)
 		{

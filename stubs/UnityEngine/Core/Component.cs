@@ -23,9 +23,6 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => go.CompareTag(tag);
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -34,8 +31,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-			go.BroadcastMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
@@ -65,7 +60,6 @@ namespace UnityEngine
 
 		internal override void ResetState() { awoken = started = live = false; }
 
-		public static void print(object message) { Debug.Log(message); }
 
 		// ---- coroutines ----
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -85,20 +79,8 @@ namespace UnityEngine
 			foreach (Coroutine co in Engine.coroutines)
 				if (co.owner == this && co.root == routine) co.done = true;
 		}
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.done = true;
-		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		// ---- Invoke (fires even while the object is inactive) ----
-		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Timer(this, methodName, Time.time + time, 0f)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.invokes.Add(new Engine.Timer(this, methodName, Time.time + time, repeatRate));
-		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(t => t.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName); }
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(t => t.owner == this && t.method == methodName);
+		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Timer(this, methodName, Time.time + time)); }
 	}
 }

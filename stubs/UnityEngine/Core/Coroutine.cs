@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's Coroutine and yield instructions (WaitForSeconds, WaitForEndOfFrame, ...).
+// Stands in for UnityEngine's Coroutine and yield instructions (WaitForSeconds, CustomYieldInstruction).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,9 +11,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	// Waits while keepWaiting is true.
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -30,7 +27,6 @@ namespace UnityEngine
 		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
-		internal bool atEndOfFrame;
 		int steppedFrame;
 		float resumeAt;
 		Coroutine waitingFor;
@@ -42,12 +38,10 @@ namespace UnityEngine
 			stack.Push(routine);
 		}
 
-		// Ready to go on in this frame's coroutine pass (end-of-frame waits go on after LateUpdate).
-		internal bool Ready(bool endOfFramePass)
+		// Ready to go on in this frame's coroutine pass.
+		internal bool Ready()
 		{
-			if (done) return false;
-			if (endOfFramePass) return atEndOfFrame;
-			if (atEndOfFrame || steppedFrame == Time.frameCount) return false;
+			if (done || steppedFrame == Time.frameCount) return false;
 			if (waitingFor != null) return waitingFor.done;
 			return Time.time >= resumeAt;
 		}
@@ -55,7 +49,6 @@ namespace UnityEngine
 		// Runs the routine (and the nested routines it yields) up to its next wait.
 		internal void Advance()
 		{
-			atEndOfFrame = false;
 			waitingFor = null;
 			resumeAt = 0f;
 			steppedFrame = Time.frameCount;
@@ -75,7 +68,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
 				else if (y is Coroutine c) waitingFor = c;
-				else if (y is WaitForEndOfFrame) atEndOfFrame = true;
 				else if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				return;
 			}

@@ -28,11 +28,10 @@ namespace UnityEngine
 		{
 			public readonly MonoBehaviour owner;
 			public readonly string method;
-			public float at;
-			public readonly float repeat;
-			public Timer(MonoBehaviour owner, string method, float at, float repeat)
+			public readonly float at;
+			public Timer(MonoBehaviour owner, string method, float at)
 			{
-				this.owner = owner; this.method = method; this.at = at; this.repeat = repeat;
+				this.owner = owner; this.method = method; this.at = at;
 			}
 		}
 
@@ -76,17 +75,14 @@ namespace UnityEngine
 			foreach (Timer t in invokes.ToArray())
 			{
 				if (t.at > Time.time || !invokes.Contains(t)) continue;
-				if (t.repeat > 0f) t.at += t.repeat; else invokes.Remove(t);
-				if (t.owner.destroyed) { invokes.Remove(t); continue; }
-				MethodInfoCall(t.owner, t.method);
+				invokes.Remove(t);
+				if (!t.owner.destroyed) MethodInfoCall(t.owner, t.method);
 			}
 
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.Ready(false)) co.Advance();
+				if (co.Ready()) co.Advance();
 			AfterUpdate?.Invoke();
 			RunAll(m => m.LateUpdate);
-			foreach (Coroutine co in coroutines.ToArray())
-				if (co.Ready(true)) co.Advance();
 
 			foreach (var (obj, at) in pendingDestroy.ToArray())
 				if (at <= Time.time)

@@ -113,19 +113,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in components)
-				if (c is T t) list.Add(t);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -164,13 +151,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transformC.children.ToArray())
-				child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-
 		// ---- finding ----
 		// Active objects only; "a/b" names a path from an object named a.
 		public static GameObject Find(string name)
@@ -190,19 +170,11 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.objects)
 				if (!go.destroyed && go.tagName == tag && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject go in Engine.objects)
-				if (!go.destroyed && go.tagName == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
 		}
 	}
 

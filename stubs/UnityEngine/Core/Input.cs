@@ -20,7 +20,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount => 0;
 
 		// ---- feeding (not Unity API) ----
 		// A key that goes down reads as GetKeyDown during the next frame; likewise up.
@@ -47,13 +46,9 @@ namespace UnityEngine
 		}
 
 		// ---- reading ----
-		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => downThisFrame.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => upThisFrame.Contains(key);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 	}
 }

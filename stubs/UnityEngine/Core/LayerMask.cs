@@ -30,17 +30,6 @@ namespace UnityEngine
 		}
 
 		public static int NameToLayer(string layerName) => Array.IndexOf(Names, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Names[layer] ?? "" : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int i = NameToLayer(n);
-				if (i >= 0) mask |= 1 << i;
-			}
-			return mask;
-		}
 	}
 
 	internal static class Tags

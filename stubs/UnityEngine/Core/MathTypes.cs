@@ -21,34 +21,23 @@ namespace UnityEngine
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Tan(float f) => (float)Math.Tan(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		public static float Round(float f) => (float)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
-		public static float MoveTowards(float current, float target, float maxDelta) =>
-			Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-		public static bool Approximately(float a, float b) =>
-			Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 	}
 
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
 
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		// Whole numbers: max is left out (unless min == max).
 		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : max < min ? rng.Next(max + 1, min + 1) : min;
 		// Fractions: both ends are possible.
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-		public static float value => (float)rng.NextDouble();
 	}
 
 	public struct Color
@@ -59,19 +48,11 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color red => new Color(1f, 0f, 0f, 1f);
 		public static Color green => new Color(0f, 1f, 0f, 1f);
 		public static Color blue => new Color(0f, 0f, 1f, 1f);
-		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
 		public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-		public static Color Lerp(Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 
 		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 		public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
@@ -95,16 +76,8 @@ namespace UnityEngine
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-		public float xMin => x;
-		public float yMin => y;
-		public float xMax => x + width;
-		public float yMax => y + height;
-		public Vector2 position => new Vector2(x, y);
 		public Vector2 size => new Vector2(width, height);
 		public Vector2 min => new Vector2(x, y);
-		public Vector2 max => new Vector2(x + width, y + height);
-		public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 
 		public static bool operator ==(Rect p, Rect q) => p.x == q.x && p.y == q.y && p.width == q.width && p.height == q.height;
 		public static bool operator !=(Rect p, Rect q) => !(p == q);
@@ -123,19 +96,6 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 
 		public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
-		public bool Intersects(Bounds o)
-		{
-			Vector3 lo = min, hi = max, olo = o.min, ohi = o.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
 		public override string ToString() => "Center: " + center + ", Extents: " + extents;
 	}
 }

@@ -48,20 +48,6 @@ namespace UnityEngine
 			if (go != null) Engine.dontDestroy.Add(go.transform.root.gameObject);
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (Component c in Engine.components)
-				if (c is T t && !c.destroyed && c.gameObject.activeInHierarchy) return t;
-			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (Component c in Engine.components)
-				if (c is T t && !c.destroyed && c.gameObject.activeInHierarchy) list.Add(t);
-			return list.ToArray();
-		}
-
 		// ---- Instantiate ----
 		public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
 		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);

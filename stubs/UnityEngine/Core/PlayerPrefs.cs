@@ -7,22 +7,17 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		sealed class Store
-		{
-			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
-		}
-
-		static Store store;
+		static Dictionary<string, string> store;
 		static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
 
-		static Store Data
+		static Dictionary<string, string> Data
 		{
 			get
 			{
 				if (store == null)
-					store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
+					store = File.Exists(FilePath)
+						? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+						: new Dictionary<string, string>();
 				return store;
 			}
 		}
@@ -30,20 +25,9 @@ namespace UnityEngine
 		// Engine.Reset: the next read goes back to the file.
 		internal static void Forget() { store = null; }
 
-		static void Drop(string key)
-		{
-			Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key);
-		}
-
-		public static void SetInt(string key, int value) { Drop(key); Data.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Drop(key); Data.floats[key] = value; Save(); }
-		public static void SetString(string key, string value) { Drop(key); Data.strings[key] = value; Save(); }
-		public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-		public static void DeleteKey(string key) { Drop(key); Save(); }
-		public static void DeleteAll() { store = new Store(); Save(); }
+		public static void SetString(string key, string value) { Data[key] = value; Save(); }
+		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out string v) ? v : defaultValue;
+		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Data)); }
 	}
 }

@@ -10,10 +10,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
-		public byte[] bytes => data;
 		public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
 		public override string ToString() => text;
 	}

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }
 		public static int frameCount { get; private set; }
@@ -21,7 +20,7 @@ namespace UnityEngine
 			unscaledDeltaTime = Engine.FrameTime;
 			deltaTime = Engine.FrameTime * timeScale;
 			time = (float)(sumTime += deltaTime);
-			unscaledTime = realtimeSinceStartup = (float)(sumUnscaled += unscaledDeltaTime);
+			realtimeSinceStartup = (float)(sumUnscaled += unscaledDeltaTime);
 			timeSinceLevelLoad = (float)(sumLevel += deltaTime);
 		}
 
@@ -30,7 +29,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
+			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = timeSinceLevelLoad = 0f;
 			frameCount = 0;
 			sumTime = sumUnscaled = sumLevel = 0;
 			fixedDeltaTime = Engine.FrameTime;

@@ -51,7 +51,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
@@ -127,7 +126,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 		public void SetSiblingIndex(int index)
 		{
 			if (parentT == null) return;
@@ -135,7 +133,6 @@ namespace UnityEngine
 			parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
 		}
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 

@@ -12,19 +12,9 @@ namespace UnityEngine
 
 		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 down => new Vector2(0f, -1f);
-		public static Vector2 left => new Vector2(-1f, 0f);
-		public static Vector2 right => new Vector2(1f, 0f);
 
 		public float sqrMagnitude => x * x + y * y;
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Set(float x, float y) { this.x = x; this.y = y; }
 
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -55,14 +45,12 @@ namespace UnityEngine
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
 		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -71,16 +59,8 @@ namespace UnityEngine
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 Normalize(Vector3 v) => v.normalized;
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDelta || m == 0f) return target;
-			return current + d / m * maxDelta;
-		}
 		// Unsigned angle in degrees between the two directions.
 		public static float Angle(Vector3 from, Vector3 to)
 		{

@@ -1,8 +1,10 @@
-// Stands in for UnityEngine.Camera: Camera.main and an orthographic projection onto the 1280x720 screen.
+// Stands in for UnityEngine.Camera: Camera.main and its projection (orthographic, or perspective with a 60 degree view) onto the 1280x720 screen.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
+		const float FieldOfView = 60f;
+		public bool orthographic;
 		public float orthographicSize = 5f;
 		// The part of the screen drawn into, in 0..1 viewport units.
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -23,6 +25,9 @@ namespace UnityEngine
 			}
 		}
 
+		// Half the height of the view at distance z.
+		float HalfHeight(float z) => orthographic ? orthographicSize : z * (float)System.Math.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
+
 		Rect PixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 
 		// x, y in pixels from the bottom left; z = distance in front of the camera.
@@ -30,17 +35,17 @@ namespace UnityEngine
 		{
 			Rect px = PixelRect;
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float halfW = orthographicSize * px.width / px.height;
+			float halfH = HalfHeight(local.z), halfW = halfH * px.width / px.height;
 			return new Vector3(px.x + (local.x / halfW * 0.5f + 0.5f) * px.width,
-				px.y + (local.y / orthographicSize * 0.5f + 0.5f) * px.height, local.z);
+				px.y + (local.y / halfH * 0.5f + 0.5f) * px.height, local.z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Rect px = PixelRect;
-			float halfW = orthographicSize * px.width / px.height;
+			float halfH = HalfHeight(position.z), halfW = halfH * px.width / px.height;
 			var local = new Vector3(((position.x - px.x) / px.width - 0.5f) * 2f * halfW,
-				((position.y - px.y) / px.height - 0.5f) * 2f * orthographicSize, position.z);
+				((position.y - px.y) / px.height - 0.5f) * 2f * halfH, position.z);
 			return transform.position + transform.rotation * local;
 		}
 	}

@@ -18,9 +18,18 @@ namespace UnityEngine
 			set { mats = (Material[])value.Clone(); own = false; }
 		}
 
-		// As in Unity, the first use makes this renderer its own copies of the shared materials.
-		public Material material { get { Own(); return sharedMaterial; } }
-		public Material[] materials { get { Own(); return (Material[])mats.Clone(); } }
+		// As in Unity, the first use makes this renderer its own copies of the shared materials;
+		// materials given through these setters are this renderer's own already.
+		public Material material
+		{
+			get { Own(); return sharedMaterial; }
+			set { sharedMaterial = value; own = true; }
+		}
+		public Material[] materials
+		{
+			get { Own(); return (Material[])mats.Clone(); }
+			set { sharedMaterials = value; own = true; }
+		}
 
 		void Own()
 		{
