@@ -66,7 +66,7 @@ public static class Boot
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject e = Go("Enemy" + i, root).Tag("Enemy", "Enemy").Box(1, 2, true, 1).At(i * 2 - 1, 0, 6 + i * 3);
-			e.AddComponent<MeshRenderer>().material = Art.Mat();
+			e.AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 			e.AddComponent<enemyTest>();
 		}
 		Go("Wall", root).Tag(null, "Obstacle").Box(10, 10, false).At(0, 0, 20);

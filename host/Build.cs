@@ -53,11 +53,11 @@ static class B
 		return go;
 	}
 
-	// A box collider (trigger or solid) on go.
-	public static GameObject Box(this GameObject go, float w, float h, bool trigger, float cy = 0)
+	// A box collider (trigger or solid) on go: w wide (x), h high (y), d deep (z), centred cy above it.
+	public static GameObject Box(this GameObject go, float w, float h, bool trigger, float cy = 0, float d = 2)
 	{
 		var box = go.AddComponent<BoxCollider>();
-		box.size = new Vector3(w, h, 2);
+		box.size = new Vector3(w, h, d);
 		box.center = new Vector3(0, cy, 0);
 		box.isTrigger = trigger;
 		return go;

@@ -87,10 +87,10 @@ static class Level
 		Go("bird", world).At(10, 6).AddComponent<Flip>().Set("offset", 4f, "duration", 2f);
 		Go("fan", world).At(12, 4).AddComponent<RotateObject>().Set("angle", 90f, "rotateAxis", Vector3.forward, "delay", 1f);
 		GameObject river = Go("river", world).At(60, -0.4f);
-		river.AddComponent<MeshRenderer>().materials = new[] { Art.Mat(), Art.Mat() };
+		river.AddComponent<MeshRenderer>().sharedMaterials = new[] { Art.Mat(), Art.Mat() };
 		river.AddComponent<UVScroll>().xspeed = 0.5f;
 		GameObject fire = Go("torch", world).At(35, 1);
-		fire.AddComponent<MeshRenderer>().material = Art.Mat();
+		fire.AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 		fire.AddComponent<UVAnimation>().Set("_uvTieX", 4, "_uvTieY", 2);
 		GameObject chain = Go("chain", world).At(65, 6);
 		chain.AddComponent<LineRenderer>();
@@ -98,7 +98,7 @@ static class Level
 		chain.AddComponent<EnemyChain>();
 		Go("sign", world).At(5, 2).AddComponent<Delay>().delayTime = 1.5f;
 		GameObject turret = Go("turret", world).At(90, 1);
-		for (int i = 0; i < 2; i++) Go("part" + i, turret.transform).AddComponent<MeshRenderer>().material = Art.Mat();
+		for (int i = 0; i < 2; i++) Go("part" + i, turret.transform).AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 		turret.AddComponent<OBRELINBurnoutExample>();
 		Go("MyCommon", world).AddComponent<MyCommon>().middileMap = Objs("map", world, 2);
 	}

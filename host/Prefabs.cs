@@ -23,7 +23,7 @@ static class Prefabs
 		var p = root.AddComponent<player>();
 		Transform t = root.transform;
 		var model = Add<SkinnedMeshRenderer>("model", t);
-		model.materials = new[] { Art.Mat() };
+		model.sharedMaterials = new[] { Art.Mat() };
 		GameObject canvas = Go("canvas", t, typeof(Canvas)).At(0, 2.4f);
 		var reload = Add<Image>("reload", canvas.transform);
 		canvas.SetActive(false);
@@ -31,7 +31,7 @@ static class Prefabs
 		for (int g = 0; g < 5; g++)
 		{
 			groups[g] = Add<GunAction4Index>("gun_action" + g, t);
-			groups[g].fireLookAt = Go("fireLookAt", groups[g].transform).At(0.5f, 1.3f).transform;
+			groups[g].fireLookAt = Go("fireLookAt", groups[g].transform).At(0, 1.3f, 0.5f).transform;
 			int n = 0;
 			foreach (int[] s in gunSlot) if (s[0] == g) n++;
 			groups[g].allGun = new GameObject[n];
@@ -52,13 +52,13 @@ static class Prefabs
 	// One gun: BulletMaker with its fire point; 12 and 14 spray a flame, 15 is a laser.
 	static GameObject Gun(int id, Transform group)
 	{
-		GameObject g = Go("gun" + id, group).At(0.3f, 1.2f);
+		GameObject g = Go("gun" + id, group).At(0, 1.2f, 0.3f);
 		var bm = g.AddComponent<BulletMaker>();
-		GameObject fp = Go("firePoint", g.transform).At(0.8f, 0);
+		GameObject fp = Go("firePoint", g.transform).At(0, 0, 0.8f);
 		bm.Set("gunID", id, "firePoint", fp, "bulletPos", Go("bulletPos", g.transform).transform, "newGunFire", new List<GameObject>());
 		if (id == 12 || id == 14)
 		{
-			GameObject flame = Go("bullet_Fire", fp.transform).Box(3, 1, true).At(1.5f, 0).Off();
+			GameObject flame = Go("bullet_Fire", fp.transform).Box(1, 1, true, 0, 3).At(0, 0, 1.5f).Off();
 			bm.Set("fireGun", Add<ParticleSystem>("fireGun", g.transform), "bullet_f", flame.AddComponent<bullet_Fire>());
 		}
 		else if (id == 15) bm.Set("LaserGun", Go("LaserGun", fp.transform));
@@ -88,10 +88,11 @@ static class Prefabs
 		bool fly = id == 1007;
 		GameObject root = Go("Enemy_" + id, holder).Tag("Enemy", "Enemy").Box(1, 2, false, 1);
 		root.AddComponent<Rigidbody>();
+		if (id == 1006) root.AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 		Anim.Legacy(root, fly ? new[] { "Run", "Attack", "idle", "move", "hit", "die", "attack01" } : new[] { "idle", "move", "hit", "die", "attack01" });
 		Transform t = root.transform;
 		Go("centre", t).At(0, 1);
-		Add<SkinnedMeshRenderer>(fly ? "Enemy_yinyinglong" : (n + 1 > 9 ? "Enemy_" : "Enemy_0") + (n + 1), t).material = Art.Mat();
+		Add<SkinnedMeshRenderer>(fly ? "Enemy_yinyinglong" : (n + 1 > 9 ? "Enemy_" : "Enemy_0") + (n + 1), t).sharedMaterial = Art.Mat();
 		GameObject canvas = Go("canvas", t, typeof(Canvas)).At(0, 2.5f);
 		Go("Wanted", canvas.transform, typeof(Image)).Off();
 		GameObject hp = Go("HP", canvas.transform, typeof(Slider));
@@ -169,7 +170,7 @@ static class Prefabs
 			: new[] { "attack01", "die", "move", "idle", "skill02_fall", "skill02_jump", "rage", "skill01_start", "skill01_cast" });
 		Transform t = root.transform;
 		Transform centre = Go("centre", t).At(0, 1.5f).transform;
-		Add<SkinnedMeshRenderer>("model", t).material = Art.Mat();
+		Add<SkinnedMeshRenderer>("model", t).sharedMaterial = Art.Mat();
 		Transform tpl = Go("templates", t).Off().transform;
 		BossBase b;
 		if (three)
@@ -197,7 +198,7 @@ static class Prefabs
 	// The pool of objects EffManager spawns by name (its EFF_Name list), with the component each one needs.
 	public static SpawnPool EffPool(EffManager em, Transform holder)
 	{
-		var pool = Add<SpawnPool>("EffPool", em.transform);
+		var pool = em.spawnPool = Add<SpawnPool>("EffPool", em.transform);
 		string[] names = (string[])Get(em, "EFF_Name");
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -220,7 +221,7 @@ static class Prefabs
 	public static SpawnPool BulletPool(Transform parent, Transform holder)
 	{
 		var pool = Add<SpawnPool>("BulletPool", parent);
-		for (int i = 0; i < 26; i++) pool.prefabs.Add(Go("bullet_" + i, holder).Box(1, 0.3f, true).AddComponent<Playerbullet>().transform);
+		for (int i = 0; i < 26; i++) pool.prefabs.Add(Go("bullet_" + i, holder).Box(0.3f, 0.3f, true, 0, 1).AddComponent<Playerbullet>().transform);
 		pool.prefabs.Add(Add<BulletBuff>("BulletBuff", holder).transform);
 		return pool;
 	}

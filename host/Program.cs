@@ -167,6 +167,7 @@ public static class Program
 	{
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(string)) return s;
+		if (t == typeof(Type)) return FindType(s);
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 

@@ -149,11 +149,11 @@ public class Boss1 : BossBase
                         GameData.setChengjiu(1, 1, GameData.zhangID);
                     }
 
-                    if (GameData.guanType == 0 && GameData.guanID == 41 && GameBean.levelBean[17].star < 1)
+                    if (GameData.guanType == 0 && GameData.guanID == 41 && GameBean.levelBean[41].star < 1)
                     {
                         GameData.setChengjiu(0, 1, GameData.zhangID);
                     }
-                    else if (GameData.guanType == 1 && GameData.guanID == 41 && GameBean.levelBean[17].starYX < 1)
+                    else if (GameData.guanType == 1 && GameData.guanID == 41 && GameBean.levelBean[41].starYX < 1)
                     {
                         GameData.setChengjiu(1, 1, GameData.zhangID);
                     }

@@ -94,6 +94,7 @@ public class LevelControl : MonoBehaviour
     int killNum;
     int targetNum;
     float time_boss;
+    int showTime;
 
     List<HitNumControl> hitNums = new List<HitNumControl>();
     List<float> hitNumTimes = new List<float>();
@@ -204,16 +205,16 @@ public class LevelControl : MonoBehaviour
         {
             return;
         }
-        int old = Mathf.CeilToInt(mapTime);
         mapTime = mapTime - Time.deltaTime;
         if (mapTime <= 0)
         {
             mapTime = 0;
             isRun = false;
         }
-        if (Mathf.CeilToInt(mapTime) != old)
+        if (Mathf.CeilToInt(mapTime) != showTime)
         {
-            GameHUD.Instance.setLevelMubiao(Mathf.CeilToInt(mapTime));
+            showTime = Mathf.CeilToInt(mapTime);
+            GameHUD.Instance.setLevelMubiao(showTime);
         }
         if (mapTime > 0)
         {

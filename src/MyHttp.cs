@@ -11,7 +11,7 @@ public class MyHttp
 	/// <summary>
 	/// 服务器地址（环境变量 GAME_SERVER_URL，默认本机）
 	/// </summary>
-	public static string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:47301/";
+	public static string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://localhost:47301/";
 
 	private static MyHttp _instance;
 

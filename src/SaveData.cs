@@ -1,8 +1,8 @@
 /*
  * The player's progress in one PlayerPrefs entry: save() writes GameData's numbers and every
  * GameBean list as JSON (LitJson), read() puts them back. With no save yet (first start) read()
- * changes nothing, so the values that GameData and GameBean set stay. miao counts whole seconds
- * since the start.
+ * keeps the values that GameData and GameBean set and marks the gun and skin worn as owned.
+ * miao counts whole seconds since the start.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -93,10 +93,13 @@ public static class SaveData
 	}
 
 	/// <summary>
-	/// 读档,没有存档时什么都不改
+	/// 读档,没有存档时(第一次启动)只把身上的枪和皮肤记为已拥有、已装备
 	/// </summary>
 	public static void read(){
 		if (!PlayerPrefs.HasKey (KEY)) {
+			GameBean.qiangxieBean [GameData.zhuangbei [0]].yongyou = 1;
+			GameBean.qiangxieBean [GameData.zhuangbei [0]].zhuangbei = 1;
+			GameBean.pifuBean [GameData.zhuangbei [2]].yongyou = 1;
 			return;
 		}
 		Record r = JsonMapper.ToObject<Record> (PlayerPrefs.GetString (KEY));

@@ -18,6 +18,14 @@ public static class Harness
 	{
 		if (freshSave || Environment.GetEnvironmentVariable("GAME_DATA_PATH") == null)
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+		{
+			// this test run's own server stand-in, on a free port of this machine
+			var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			l.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://localhost:" + ((System.Net.IPEndPoint)l.LocalEndpoint).Port + "/");
+			l.Stop();
+		}
 		Engine.Reset();
 		RestoreStatics();
 		global::Boot.Start();

@@ -8,11 +8,11 @@ public static class GameServer
 {
 	static HttpListener listener;
 
-	// the first web request to an address on this machine starts the server there
+	// a web request to an address on this machine starts the server there, unless it already serves
 	internal static void ServeAt(string url)
 	{
 		Uri uri = new Uri(url);
-		if (listener != null || !uri.IsLoopback)
+		if (listener != null && listener.IsListening || !uri.IsLoopback)
 			return;
 		listener = new HttpListener();
 		listener.Prefixes.Add(uri.GetLeftPart(UriPartial.Authority) + "/");

@@ -14,7 +14,8 @@ namespace UnityEngine
 
 		public string error { get; private set; }
 
-		public override bool keepWaiting => !request.IsCompleted;
+		// a frame here takes no real time: while the answer is out, each frame waits up to its real length for it
+		public override bool keepWaiting => !request.Wait(System.TimeSpan.FromSeconds(Time.unscaledDeltaTime));
 
 		public WWW(string url)
 		{

@@ -60,7 +60,6 @@ namespace UnityEngine
 
 		internal override void ResetState() { awoken = started = live = false; }
 
-
 		// ---- coroutines ----
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
