@@ -58,11 +58,22 @@ public class LobbyHUDControl : MonoBehaviour
 			up = false;
 			Invoke("openQiangxie", 0.1f);
 		}
+		//教学关结束后回到大厅：引导把教学关捡到的枪装备到副武器栏
+		else if (GameData.guideProgress == 106)
+		{
+			GameData.guideProgress = 107;
+			Invoke("openQiangxie2", 0.1f);
+		}
 	}
 
 	private void openQiangxie()
 	{
 		QiangxieScript.Instance.OpenQiangxiePanel(0);
+	}
+
+	private void openQiangxie2()
+	{
+		QiangxieScript.Instance.OpenQiangxiePanel(1);
 	}
 
 	/// <summary>

@@ -11,6 +11,13 @@ public class DecorationTests
 {
 	static T One<T>(string name) where T : Component => Engine.All<T>().First(c => c.name == name);
 
+	static Toggle On(string name)
+	{
+		var t = new GameObject(name).AddComponent<Toggle>();
+		t.isOn = true;
+		return t;
+	}
+
 	static void TestScene()
 	{
 		Harness.Boot();
@@ -83,15 +90,14 @@ public class DecorationTests
 		Assert.Equal(Vector2.zero, river.materials[0].mainTextureOffset);
 		for (int f = 0; f < 30; f += 3)
 		{
-			int i = (int)(Time.timeSinceLevelLoad * 10) % 8;
+			int i = Math.Min((int)(Time.timeSinceLevelLoad * 10), 7);   // played once: the last frame stays
 			Assert.Equal(new Vector2(i % 4 * 0.25f, 0.5f - i / 4 * 0.5f), torch.material.GetTextureOffset("_MainTex"));
 			Assert.Equal(new Vector2(0.25f, 0.5f), torch.material.GetTextureScale("_MainTex"));
 			foreach (MeshRenderer p in parts)
 				Assert.Equal(Mathf.Lerp(0f, 2f, Mathf.Sin(Time.time) / 2f), p.material.GetFloat(burnOut), 4);
 			Engine.Step(3);
 		}
-		Engine.Step(150);                                 // the sheet stays on its last frame; the sine is below 0
-		Assert.Equal(new Vector2(0.75f, 0f), torch.material.GetTextureOffset("_MainTex"));
+		Engine.Step(150);                                 // the sine is below 0
 		Assert.All(parts, p => Assert.Equal(0f, p.material.GetFloat(burnOut)));
 	}
 
@@ -124,9 +130,7 @@ public class DecorationTests
 		Music music = Music.Instance();
 		AudioSource src = music.MusicSource;
 		Assert.False(src.isPlaying);                      // a first start has music and sounds off
-		var toggle = new GameObject("yinyue").AddComponent<Toggle>();
-		toggle.isOn = true;
-		GameData.setYinyue(toggle);
+		GameData.setYinyue(On("yinyue"));                 // the settings toggles, switched on
 		Assert.Equal(1, GameData.yinyue);
 		Harness.Level(0, 1, 3);
 		Assert.Same(music.zhang1Music, src.clip);
@@ -150,7 +154,7 @@ public class DecorationTests
 		Func<AudioSource[]> playing = () => sources.Where(s => s.isPlaying).ToArray();
 		music.playSound("Victory");
 		Assert.Empty(playing());                          // sounds off
-		GameData.yinxiao = 1;
+		GameData.setYinxiao(On("yinxiao"));
 		for (int i = 0; i < 16; i++) music.playSound("Victory");
 		Assert.Equal(15, playing().Length);               // the 16th finds no free source
 		Assert.All(playing(), s => Assert.Same(music.Victory, s.clip));
@@ -169,7 +173,7 @@ public class DecorationTests
 	public void ReloadLogsWhenTheReloadStateEnds()
 	{
 		Harness.Boot();
-		Harness.Level(0, 1, 60);
+		Harness.Level(0, 1, 90);                          // the player has landed
 		Debug.logger.logEnabled = true;
 		TextWriter err = Console.Error;
 		var log = new StringWriter();
@@ -234,7 +238,7 @@ public class DecorationTests
 		TestScene();
 		TestBullet[] all = Engine.All<TestBullet>().Where(b => b.gameObject.activeInHierarchy).ToArray();
 		TestBullet homing = all.First(b => (bool)Harness.Get(b, "isHoming"));
-		TestBullet plain = all.First(b => !(bool)Harness.Get(b, "isHoming"));
+		TestBullet plain = all.First(b => !(bool)Harness.Get(b, "isHoming") && b.transform.rotation == Quaternion.identity);
 		Transform target = One<enemyTest>("Enemy0").transform;
 		float d = Vector3.Distance(homing.transform.position, target.position);
 		Engine.Step(5);

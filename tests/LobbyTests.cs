@@ -30,6 +30,7 @@ public class LobbyTests
 		QiangxieScript qx = Armoury(10000);
 		Assert.Equal(0f, qx.qiangxiePanel.GetComponent<RectTransform>().anchoredPosition.x);
 		qx.tab(3);
+		Assert.Equal(3, Harness.Get(LevelControl.Instance.playerObj, "currentGunID"));
 		Assert.True(qx.goumai.gameObject.activeSelf);
 		Assert.Equal("8000", qx.buyPrice.text);
 		qx.buy();

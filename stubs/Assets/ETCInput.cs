@@ -38,9 +38,12 @@ public class ETCInput : MonoBehaviour
 		return b;
 	}
 
+	// With the stick at rest the keys move "Horizontal" (A/D), as the asset's key simulation does.
 	public static float GetAxis(string name)
 	{
-		return GetAxisState(name).value;
+		Axis a = GetAxisState(name);
+		if (a.value != 0f || !a.enabled || name != "Horizontal") return a.value;
+		return (Input.GetKey(KeyCode.D) ? 1f : 0f) - (Input.GetKey(KeyCode.A) ? 1f : 0f);
 	}
 
 	// A disabled axis ignores the stick (SetAxis) until enabled again.

@@ -46,6 +46,7 @@ namespace UnityEngine
 		}
 
 		// ---- reading ----
+		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => downThisFrame.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => upThisFrame.Contains(key);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
