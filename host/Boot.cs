@@ -2,7 +2,6 @@
 // scene registry, and the scene for the test scripts.
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using static B;
 
 public static class Boot

@@ -1,10 +1,8 @@
 // Helpers the scene builders share: make objects, add components, set inspector fields, blank art.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 static class B
@@ -25,7 +23,8 @@ static class B
 
 	public static T Add<T>(string name, Transform parent) where T : Component => Go(name, parent, typeof(T)).GetComponent<T>();
 
-	// A root that stays asleep while it is built; Wake activates it (Awake/OnEnable run in hierarchy order).
+	// A root that stays asleep while it is built; SetActive(true) then wakes it (Awake/OnEnable in hierarchy
+	// order). A holder that is never woken keeps prefab templates (active themselves) from running.
 	public static Transform Root(string name, bool keep = false)
 	{
 		var go = new GameObject(name);

@@ -29,6 +29,8 @@ static class Level
 		Add<Game>("Game", root);
 		Transform world = Go("world", root).transform;
 		Go("ground", world).Tag("Map", "Map").Box(170, 1, false).At(70, -0.5f);
+		Go("wallStart", world).Tag("Map", "Map").Box(1, 20, false).At(-14, 10);
+		Go("wallEnd", world).Tag("Map", "Map").Box(1, 20, false).At(154, 10);
 		GameObject plat = Go("platform", world).At(22, 3);
 		plat.AddComponent<PlatformType>().type = PlatformEnum.Both;
 		Go("top", plat.transform).Tag("Map", "Map").Box(4, 0.3f, false).Off();

@@ -12,9 +12,11 @@ static class Prefabs
 	static readonly int[][] gunSlot = GameRunSetting.gunReadyData;
 
 	// The hero of skin `skin` (player comp, CharacterController, Animator, guns by gun_action group).
-	public static GameObject Player(Transform holder, int skin, bool ui = false)
+	public static GameObject Player(Transform holder, int skin)
 	{
 		GameObject root = Go("Player" + skin, holder).Tag("Player", "Player");
+		// Turned to the right, as moveState starts.
+		root.transform.rotation = Quaternion.Euler(0, 90, 0);
 		var cc = root.AddComponent<CharacterController>();
 		cc.height = 2f;
 		cc.radius = 0.4f;
@@ -45,7 +47,7 @@ static class Prefabs
 			"skinMR", model, "playerTexture", Art.Tex(), "playerFireTexture", Art.Tex(),
 			"p3jumpEff", Add<ParticleSystem>("p3jumpEff", t), "petPoint", new[] { Go("petPoint", t).At(-1, 2) },
 			"controller", cc, "allEff", Objs("eff", t, 10, false), "allKnifeEff", Objs("knifeEff", t, knives, false),
-			"allKnifeObj", Objs("knife", t, knives, false), "throwGrenades", Grenade(holder), "isUI", ui);
+			"allKnifeObj", Objs("knife", t, knives, false), "throwGrenades", Grenade(holder));
 		return root;
 	}
 

@@ -66,6 +66,7 @@ public static class Program
 					break;
 				case "click": Click(arg); break;
 				case "show": Console.WriteLine(arg + " = " + Format(Eval(arg))); break;
+				case "set": Assign(arg); break;
 				default: Console.WriteLine("error: unknown command " + w[0]); break;
 			}
 		}
@@ -80,7 +81,8 @@ public static class Program
 	static KeyCode Key(string name) => (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 
 	// click Component.method [arg]: what a UI button wired to that handler does. A Button whose onClick
-	// calls the handler is pressed; a Toggle field named after a setX handler flips first.
+	// calls the handler is pressed. A Toggle handed over (arg = its GameObject's name), or the Toggle
+	// field named after a setX handler, flips first, as clicking the toggle does.
 	static void Click(string arg)
 	{
 		string[] w = arg.Split(new[] { ' ' }, 2);
@@ -97,8 +99,11 @@ public static class Program
 			}
 		MethodInfo mi = type.GetMethods(All).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (w.Length > 1 ? 1 : 0))
 			?? throw new MissingMethodException(type.Name + "." + method);
-		if (method.StartsWith("set") && type.GetField(method.Substring(3).ToLower(), All)?.GetValue(target) is Toggle toggle) toggle.isOn = !toggle.isOn;
-		mi.Invoke(mi.IsStatic ? null : target, w.Length > 1 ? new[] { Convert(w[1], mi.GetParameters()[0].ParameterType) } : null);
+		object[] args = w.Length > 1 ? new[] { Convert(w[1], mi.GetParameters()[0].ParameterType) } : null;
+		Toggle toggle = args?[0] as Toggle;
+		if (toggle == null && method.StartsWith("set")) toggle = type.GetField(method.Substring(3).ToLower(), All)?.GetValue(target) as Toggle;
+		if (toggle != null) toggle.isOn = !toggle.isOn;
+		mi.Invoke(mi.IsStatic ? null : target, args);
 	}
 
 	// The live component of a type: an active one if there is one.
@@ -161,6 +166,29 @@ public static class Program
 		return isStatic ? Live(type) : cur;
 	}
 
+	// set PATH VALUE: assigns the last member (or [index]) of a show-style path.
+	static void Assign(string arg)
+	{
+		int sp = arg.LastIndexOf(' ');
+		string text = arg.Substring(sp + 1);
+		Match m = Regex.Match(arg.Substring(0, sp).Trim(), @"^(.+?)(?:\.(\w+)|\[(\w+)\])$");
+		string ownerPath = m.Groups[1].Value;
+		if (m.Groups[3].Success)
+		{
+			var list = (IList)Eval(ownerPath);
+			Type lt = list.GetType();
+			list[int.Parse(m.Groups[3].Value)] = Convert(text, lt.IsArray ? lt.GetElementType() : lt.GetGenericArguments()[0]);
+			return;
+		}
+		bool isType = Regex.IsMatch(ownerPath, @"^\w+$");
+		Type t = isType ? FindType(ownerPath) : null;
+		MemberInfo mem = isType ? t.GetMember(m.Groups[2].Value, All).FirstOrDefault(IsStatic) : null;
+		object owner = mem != null ? null : isType ? Live(t) : Eval(ownerPath);
+		mem = mem ?? owner.GetType().GetMember(m.Groups[2].Value, All).First();
+		if (mem is FieldInfo f) f.SetValue(owner, Convert(text, f.FieldType));
+		else ((PropertyInfo)mem).SetValue(owner, Convert(text, ((PropertyInfo)mem).PropertyType));
+	}
+
 	static bool IsStatic(MemberInfo m) => m is FieldInfo f ? f.IsStatic : m is PropertyInfo p ? p.GetMethod.IsStatic : m is MethodInfo mi && mi.IsStatic;
 
 	static object Convert(string s, Type t)
@@ -168,6 +196,7 @@ public static class Program
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(string)) return s;
 		if (t == typeof(Type)) return FindType(s);
+		if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 

@@ -34,6 +34,10 @@ static class Screens
 		Prefabs.EffPool(Add<EffManager>("EffManager", root), holder);
 		Add<BulletManager>("BulletManager", root).spawnPool = Prefabs.BulletPool(root, holder);
 		Go("ad", canvas, typeof(Image)).AddComponent<Delay>().delayTime = 2;
+		// The settings toggles (their handlers are GameData.setYinyue/setYinxiao).
+		Transform settings = Go("settings", canvas).transform;
+		Add<Toggle>("yinyue", settings).isOn = GameData.yinyue == 1;
+		Add<Toggle>("yinxiao", settings).isOn = GameData.yinxiao == 1;
 		root.gameObject.SetActive(true);
 	}
 
@@ -120,18 +124,19 @@ static class Screens
 		for (int i = 0; i < 6; i++)
 		{
 			items[i] = Add<Image>("choujiangItem" + i, t);
-			Go("fanpai1", items[i].transform);
-			Go("fanpai2", items[i].transform);
-			Go("guang", items[i].transform, typeof(Image));
-			Go("icon", items[i].transform, typeof(Image));
-			Go("num", items[i].transform, typeof(Text));
+			Go("fanpai1", items[i].transform).Off();
+			Go("fanpai2", items[i].transform).Off();
+			Go("guang", items[i].transform, typeof(Image)).Off();
+			Go("icon", items[i].transform, typeof(Image)).Off();
+			Go("num", items[i].transform, typeof(Text)).Off();
 		}
 		hud.Set("canvas", canvas.GetComponent<Canvas>(), "parent", Go("tips", canvas).transform, "bottomPanel", bottom,
 			"guide_YinLiaoBao", hpBox, "guide_ZhiYuanBao", missile, "guide_ShouLei", shoulei, "guide_Dao", bottom.transform.GetChild(5),
 			"playerHeadSprite", Sprites(Boot.Skins), "itemNum", new Text[3], "shibaiItemNum", new Text[3],
 			"starTexiao", Objs("star", t, 3, false), "choujiangkapai", Sprites(3), "choujiangIconSprite", Sprites(23),
 			"choujiangBuySprite", Sprites(2), "choujiangItem", items).Fill();
-		hud.yinyue.isOn = hud.yinxiao.isOn = true;
+		hud.yinyue.isOn = GameData.yinyue == 1;
+		hud.yinxiao.isOn = GameData.yinxiao == 1;
 		foreach (string panel in new[] { "jinggao", "goldPanel", "winPanel", "choujiangPanel", "losePanel", "pausePanel", "fuhuoPanel",
 			"tuichuPanel", "shouleiLibao", "yiliaobaoLibao", "zhiyuanbaoLibao", "bossHpImage", "etcInputLeft", "etcInputRight" })
 			((GameObject)Get(hud, panel)).SetActive(false);

@@ -589,7 +589,7 @@ public class EnemySmall : EnemyBase
         {
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else
         {
@@ -673,7 +673,7 @@ public class EnemySmall : EnemyBase
             atkBox.SetActive(false);
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
             attackEffect.SetActive(false);
         }
         else
@@ -690,14 +690,14 @@ public class EnemySmall : EnemyBase
                         attackEffect.SetActive(true);
                     }
 
-                    transform_this.Translate(Vector3.forward * Time.deltaTime * mySpeed, Space.World);
+                    transform_this.Translate(Vector3.forward * Time.deltaTime * mySpeed, Space.Self);
                     distance = Vector3.Distance(transform_this.position, LevelControl.Instance.player.position);
                     if (distance > attackDis || atkSpeedTimer >= 3.5f)
                     {
                         atkBox.SetActive(false);
                         atkSpeedTimer = 0;
                         JudgePlayerPos();
-                        transform_this.Translate(Vector3.forward * Time.deltaTime * mySpeed, Space.World);
+                        transform_this.Translate(Vector3.forward * Time.deltaTime * mySpeed, Space.Self);
                         anim.Play("idle");
                         if (attackEffect != null)
                         {
@@ -744,7 +744,7 @@ public class EnemySmall : EnemyBase
         {
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else
         {
@@ -808,7 +808,7 @@ public class EnemySmall : EnemyBase
             atkSpeedTimer = 2;
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else
         {
@@ -867,7 +867,7 @@ public class EnemySmall : EnemyBase
         {
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else if (attackTImer >= atkSpeed)
         {
@@ -899,7 +899,7 @@ public class EnemySmall : EnemyBase
         {
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else
         {
@@ -988,7 +988,7 @@ public class EnemySmall : EnemyBase
             atkSpeedTimer = 2;
             anim.Play("move");
             JudgePlayerPos();
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
         }
         else
         {
@@ -1148,13 +1148,13 @@ public class EnemySmall : EnemyBase
         if (isPatrolDre)
         {
             transform_this.localRotation = Quaternion.Euler(0, 270, 0);
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
             canvas.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 90, 0);
         }
         else
         {
             transform_this.localRotation = Quaternion.Euler(0, 90, 0);
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
             canvas.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 270, 0);
         }
     }

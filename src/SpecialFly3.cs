@@ -89,7 +89,7 @@ public class SpecialFly3 : EnemySmall
         if (Mathf.Abs(transform_this.position.x - LevelControl.Instance.player.position.x) >= 0.5f)
         {
             JudgePlayerPos();    //判断player方向
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);    //敌人位移
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);    //敌人位移
             anim.Play("Run");
         }
         //<0.5时
@@ -151,7 +151,7 @@ public class SpecialFly3 : EnemySmall
             // health bar's yaw always offsets the body's.
             transform_this.localRotation = Quaternion.Euler(0, 270, 0);
 
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
             //血条方向保持
             canvas.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 90, 0);
         }
@@ -159,7 +159,7 @@ public class SpecialFly3 : EnemySmall
         {
             anim.Play("Run");
             transform_this.localRotation = Quaternion.Euler(0, 90, 0);
-            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.World);
+            transform_this.Translate(Vector3.forward * Time.deltaTime * moveSpeed, Space.Self);
             //血条方向保持
             canvas.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 270, 0);
         }

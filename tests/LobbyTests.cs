@@ -213,7 +213,8 @@ public class LobbyTests
 	{
 		Harness.Boot();
 		Music music = Music.Instance();
-		Toggle yinyue = new GameObject("yinyue").AddComponent<Toggle>(), yinxiao = new GameObject("yinxiao").AddComponent<Toggle>();
+		Toggle yinyue = GameObject.Find("yinyue").GetComponent<Toggle>(), yinxiao = GameObject.Find("yinxiao").GetComponent<Toggle>();
+		Assert.False(yinyue.isOn || yinxiao.isOn);
 		Assert.False(music.MusicSource.isPlaying);
 		yinyue.isOn = true;
 		GameData.setYinyue(yinyue);

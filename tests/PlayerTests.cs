@@ -248,18 +248,31 @@ public class PlayerTests
 		Assert.Equal(3, Get<int>(p, "currentGunID"));
 	}
 
-	// Bullets fly the way the player faces and go back to the pool once off screen (long before their 3 s life).
+	// Bullets fly the way the player faces, stop at the level's wall (x -5, tagged Map) and go back to the
+	// pool once off screen, long before their 3 s life.
 	[Fact]
-	public void BulletsFlyWhereThePlayerFacesAndLeaveTheScreenBackToThePool()
+	public void BulletsStopAtTheWallOrLeaveTheScreenBackToThePool()
 	{
-		player p = Play();
+		Play();
 		GameHUD.Instance.moveLeft();
 		GameHUD.Instance.moveLeftUP();
-		Press(KeyCode.J, 10);
+		Press(KeyCode.J, 3);
 		Playerbullet b = Engine.All<Playerbullet>().Single(x => x.gameObject.activeInHierarchy);
-		Assert.True(b.transform.position.x < X - 1);
-		Engine.Step(35);
-		Assert.DoesNotContain(Engine.All<Playerbullet>(), x => x.gameObject.activeInHierarchy);
+		Engine.Step(6);
+		Assert.True(b.transform.position.x < X - 3);
+		Engine.Step(4);
+		Assert.False(b.gameObject.activeInHierarchy);
+		Assert.True(b.transform.position.x > -5);
+		GameHUD.Instance.moveRight();
+		GameHUD.Instance.moveRightUP();
+		Engine.Step(20);
+		Press(KeyCode.J, 3);
+		b = Engine.All<Playerbullet>().Single(x => x.gameObject.activeInHierarchy);
+		Engine.Step(12);
+		Assert.True(b.gameObject.activeInHierarchy);
+		Engine.Step(20);
+		Assert.False(b.gameObject.activeInHierarchy);
+		Assert.InRange(b.transform.position.x, 9, 14);
 	}
 
 	// The flame gun's stream (bullet_Fire) burns what stands in it while the trigger is held.
