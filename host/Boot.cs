@@ -7,6 +7,8 @@ using static B;
 public static class Boot
 {
 	public const int Skins = 3, Knives = 3;
+	// Coins' solid cores: they rest on the ground, and the hero and enemies pass through them.
+	public const string CoinLayer = "Ignore Raycast";
 	// Prefabs that live as long as the game (the boot scene's assets).
 	public static Transform prefabs;
 
@@ -25,6 +27,9 @@ public static class Boot
 			int z = int.Parse(m.Groups[1].Value), g = int.Parse(m.Groups[2].Value);
 			return () => Level.Build(z, g);
 		};
+		// The project's collision matrix.
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer(CoinLayer), LayerMask.NameToLayer("Player"));
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer(CoinLayer), LayerMask.NameToLayer("Enemy"));
 		Build();
 		Engine.Step(1);
 	}

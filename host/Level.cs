@@ -28,9 +28,15 @@ static class Level
 		Add<BulletManager>("BulletManager", root).spawnPool = Prefabs.BulletPool(root, holder);
 		Add<Game>("Game", root);
 		Transform world = Go("world", root).transform;
-		Go("ground", world).Tag("Map", "Map").Box(170, 1, false).At(70, -0.5f);
-		Go("wallStart", world).Tag("Map", "Map").Box(1, 20, false).At(-14, 10);
-		Go("wallEnd", world).Tag("Map", "Map").Box(1, 20, false).At(154, 10);
+		// Ground from -15 to 155 with a hole at 56..58 after the checkpoint (none in the tutorial), walls at both ends.
+		if (tutorial) Go("ground", world).Tag("Map", "Map").Box(170, 1, false).At(70, -0.5f);
+		else
+		{
+			Go("ground", world).Tag("Map", "Map").Box(71, 1, false).At(20.5f, -0.5f);
+			Go("ground2", world).Tag("Map", "Map").Box(97, 1, false).At(106.5f, -0.5f);
+		}
+		Go("wallStart", world).Tag("Map", "Map").Box(1, 20, false).At(-5, 10);
+		Go("wallEnd", world).Tag("Map", "Map").Box(1, 20, false).At(150, 10);
 		GameObject plat = Go("platform", world).At(22, 3);
 		plat.AddComponent<PlatformType>().type = PlatformEnum.Both;
 		Go("top", plat.transform).Tag("Map", "Map").Box(4, 0.3f, false).Off();
@@ -105,8 +111,8 @@ static class Level
 		Go("MyCommon", world).AddComponent<MyCommon>().middileMap = Objs("map", world, 2);
 	}
 
-	// The tutorial's triggers: gift-pack stops (EnemyStudyFlush, GuideShowControl), a gun and a knife to
-	// pick up, and the hero swap (ChangePlayer) before the boss.
+	// The tutorial's triggers: a gun and a knife to pick up, gift-pack stops (EnemyStudyFlush,
+	// GuideShowControl), and the hero swap (ChangePlayer) before the last stop, whose missile pack ends it.
 	static void Tutorial(Transform world)
 	{
 		GameObject gun = Go("PropItemGun", world).At(8, 1).Box(1, 2, true);
@@ -116,9 +122,10 @@ static class Level
 		Go("EnemyStudyFlush0", world).At(25, 1).Box(1, 4, true).AddComponent<EnemyStudyFlush>().talkID = 0;
 		Go("GuideShowControl", world).At(40, 1).Box(1, 4, true).AddComponent<GuideShowControl>();
 		Go("EnemyStudyFlush4", world).At(60, 1).Box(1, 4, true).AddComponent<EnemyStudyFlush>().talkID = 4;
+		// The stand-in hero waits within 3 of the swap trigger (at guideProgress 9 nobody can walk).
 		GameObject hero = (GameObject)Object.Instantiate(FrameworkInit.Instance.player[1], world);
-		hero.transform.position = new Vector3(72.5f, 0.05f, 0);
-		Go("ChangePlayer", world).At(70, 1).Box(1, 4, true).AddComponent<ChangePlayer>().Set("targetPoint", Go("view", world).At(72, 2).transform,
+		hero.transform.position = new Vector3(52.5f, 0.05f, 0);
+		Go("ChangePlayer", world).At(50, 1).Box(1, 4, true).AddComponent<ChangePlayer>().Set("targetPoint", Go("view", world).At(52, 2).transform,
 			"id", 5, "guideID", 8, "player", hero);
 	}
 }

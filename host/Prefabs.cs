@@ -82,13 +82,16 @@ static class Prefabs
 		return tip;
 	}
 
+	// How far the melee swing of ProgressAttack_0's enemies reaches (their attackDis).
+	static readonly Dictionary<int, float> reach = new Dictionary<int, float> { { 1002, 6 }, { 1004, 1.2f }, { 1005, 1.5f }, { 1009, 5 }, { 1014, 0.5f } };
+
 	// Small enemy n (enemyNumber n, id 1001+n), as EnemySmall reads it: child 0 "centre", child 1 the
 	// mesh, a world canvas with "Wanted" and "HP" (Slider, child 0 the fill), and per id its attack parts.
 	public static GameObject Enemy(int n, Transform holder)
 	{
 		int id = 1001 + n;
 		bool fly = id == 1007;
-		GameObject root = Go("Enemy_" + id, holder).Tag("Enemy", "Enemy").Box(1, 2, false, 1);
+		GameObject root = Go("Enemy_" + id, holder).Tag("Enemy", "Enemy").Box(1, 2, false, 1, 1);
 		root.AddComponent<Rigidbody>();
 		if (id == 1006) root.AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 		Anim.Legacy(root, fly ? new[] { "Run", "Attack", "idle", "move", "hit", "die", "attack01" } : new[] { "idle", "move", "hit", "die", "attack01" });
@@ -105,6 +108,9 @@ static class Prefabs
 			"isDestruction", id == 1006, "isRigidity", true, "patrolRange", 3f, "anim", root.GetComponent<Animation>(), "canvas", canvas,
 			"ExplodeEffects", Go("ExplodeEffects", t).Off(), "attackEffect", Go("attackEffect", t).At(0, 1, 1).Off(),
 			"HitEffects", Objs("hitEffect", t, 5, false));
+		// Melee swings hurt through their shown attackEffect, a box reaching attackDis ahead.
+		if (reach.TryGetValue(id, out float r))
+			((GameObject)Get(e, "attackEffect")).Box(1, 2, true, 1, r).At(0, 0, r / 2).AddComponent<EnemyAtkBox>().enemy = e;
 		if (id == 1003 || id == 1005 || id == 1006 || id == 1010)
 		{
 			GameObject box = Go("AtkBox", t).Box(1.5f, 2, true, 1).At(0, 0, 0.8f);
@@ -126,6 +132,7 @@ static class Prefabs
 			if (id == 1001) Go("Enmey_01@effects_attack", t).Off();
 			GameObject b = Go("bullet", tpl).Box(0.4f, 0.4f, true);
 			b.AddComponent<EnemyAtkBox>().Set("enemy", e);
+			b.AddComponent<TestBullet>().speed = 8;
 			e.Set("bullet", b);
 		}
 		if (id == 1011)
@@ -206,7 +213,12 @@ static class Prefabs
 		{
 			GameObject fx = Go(names[i], i == EffManager.EFF_MoneyFly ? Go("ui", holder, typeof(RectTransform)).transform : holder);
 			if (i == EffManager.EFF_Missile) fx.Box(0.5f, 0.5f, true).AddComponent<PlayerMissle>();
-			else if (i == EffManager.EFF_Money) fx.Box(0.5f, 0.5f, true).AddComponent<Rigidbody>().gameObject.AddComponent<money>();
+			else if (i == EffManager.EFF_Money)
+			{
+				// A trigger to be picked up, and a solid core on the coin layer that lands on the ground.
+				fx.Box(0.5f, 0.5f, true).AddComponent<Rigidbody>().gameObject.AddComponent<money>();
+				Go("core", fx.transform).Tag(null, Boot.CoinLayer).Box(0.3f, 0.3f, false, 0, 0.3f);
+			}
 			else if (i >= EffManager.EFF_item_addHp && i <= EffManager.EFF_item_addMissileBox)
 				fx.Box(0.8f, 0.8f, true).AddComponent<PropItems>().type = (PropType)(i - EffManager.EFF_item_addHp);
 			else if (i == EffManager.EFF_MoneyFly) fx.AddComponent<Image>().gameObject.AddComponent<MoneyFly>();

@@ -92,6 +92,8 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
+			for (Transform t = p; t != null; t = t.parentT)
+				if (t == this) { Debug.LogError("Cannot make a GameObject a child of itself"); return; }
 			Vector3 pos = position, scl = lossyScale;
 			Quaternion rot = rotation;
 			bool was = gameObject.activeInHierarchy;
