@@ -38,9 +38,9 @@ public class TutorialTests
 	}
 
 	// Clicks the running dialogue to its end (a forced click that follows keeps the canvas up).
-	static void ClickThrough(ScenarioDialog d = null)
+	static void ClickThrough()
 	{
-		d = d ?? (ScenarioDialog)Harness.Get(Sm, "dialog");
+		var d = (ScenarioDialog)Harness.Get(Sm, "dialog");
 		for (int i = 0; i < 15 && d.IsEnd(); i++) Click();
 	}
 
