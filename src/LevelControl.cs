@@ -117,6 +117,7 @@ public class LevelControl : MonoBehaviour
         if (mapMode == 2 || mapMode == 4)
         {
             mapTime = levelData.mubiao;
+            showTime = levelData.mubiao;
             isRun = GameData.guideProgress >= 106;
         }
 

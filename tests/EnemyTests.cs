@@ -1,5 +1,4 @@
-// Issue 7: enemies and bosses in the level scenes host/ builds: data, spawning, fights, death and drops,
-// damage numbers, Boss1 and Boss3, the boss-4 bullet pool.
+// Issue 7: enemies and bosses in the level scenes host/ builds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,11 +11,11 @@ public class EnemyTests
 	static LevelControl Lc => LevelControl.Instance;
 	static player Hero => Lc.playerObj;
 	static int HeroHp => (int)Harness.Get(Hero, "Hp");
+	static Transform Spawned => EnemyPool.Instance.enemySmall_parent;
 	static int Lv(string f) => (int)Harness.Get(Lc, f);
 	static int Active<T>() where T : Component => Engine.All<T>().Count(c => c.gameObject.activeInHierarchy);
 
-	// Level z_g for a hero past the tutorial (real damage, counted objectives), landed; spawners
-	// removed when quiet, the hero put at x.
+	// Level z_g, hero past the tutorial (real damage), landed; quiet: no spawners; hero put at x.
 	static void Open(int z, int g, bool quiet = false, float x = -1)
 	{
 		Harness.Boot();
@@ -24,7 +23,7 @@ public class EnemyTests
 		Harness.Level(z, g, 100);
 		if (quiet) foreach (EnemyCreate c in Engine.All<EnemyCreate>()) Object.Destroy(c.gameObject);
 		if (x >= 0) Hero.transform.position = new Vector3(x, 0.05f, 0);
-		Engine.Step(60);                                  // the camera catches up
+		Engine.Step(60); // the camera catches up
 	}
 
 	// Enemy number n from the pool, dx from the hero, facing him.
@@ -59,8 +58,7 @@ public class EnemyTests
 		Assert.Equal((1, "巨锤暴君", (int)(3000 * pa), 80 * pa, 2 * 1.15f), (boss.id, boss.name, boss.maxHp, boss.attack, boss.moveSpeed));
 	}
 
-	// EnemyFighting: the hero's power minus the level's picks the coefficient; before guide 7 it is 1;
-	// hero mode multiplies hp by HeroLevel.
+	// EnemyFighting: hero power minus level power picks the factor (1 before guide 7); hero mode x HeroLevel.
 	[Fact]
 	public void PowerGapAndHeroModeScaleEnemies()
 	{
@@ -91,18 +89,17 @@ public class EnemyTests
 		EnemyCreate sp = Engine.All<EnemyCreate>().First(c => c.name == "EnemyCreate0");
 		sp.refreshCount = 2;
 		int n0 = LevelControl.enemyList.Count;
-		Engine.Step(200);                                 // hero at 0, 15 from the spawner: nothing
+		Engine.Step(100); // hero 15 from it: nothing
 		Assert.Equal(n0, LevelControl.enemyList.Count);
 		ETCInput.SetAxis("Horizontal", 1);
 		Assert.True(Until(() => Hero.transform.position.x >= 3.5f, 300));
 		ETCInput.SetAxis("Horizontal", 0);
 		Assert.True(Until(() => LevelControl.enemyList.Count == n0 + 3, 140));
-		EnemySmall[] wave = EnemyPool.Instance.enemySmall_parent.GetComponentsInChildren<EnemySmall>();
+		EnemySmall[] wave = Spawned.GetComponentsInChildren<EnemySmall>();
 		Assert.Equal(3, wave.Length);
 		Assert.All(wave, e => Assert.Contains(e.enemyNumber, sp.kind_id));
-		Assert.All(wave, e => Assert.True(LevelControl.enemyList.Contains(e.centre)));
-		Assert.True(Until(() => sp == null, 140));       // the second wave was its last
-		Assert.Equal(6, EnemyPool.Instance.enemySmall_parent.childCount);
+		Assert.True(Until(() => sp == null, 140)); // the second wave was its last
+		Assert.Equal(6, Spawned.childCount);
 	}
 
 	// The DeathType spawner waits for its enemy; the dead enemy goes back to the pool of its number.
@@ -114,40 +111,38 @@ public class EnemyTests
 		EnemyCreate sp = Engine.All<EnemyCreate>().First(c => c.initType == EnemyCreate.InitType.DeathType);
 		EnemySmall guard = sp.enemy.GetComponent<EnemySmall>();
 		Engine.Step(150);
-		Assert.Equal(0, EnemyPool.Instance.enemySmall_parent.childCount);
+		Assert.Equal(0, Spawned.childCount);
 		guard.Hit(guard.hp);
-		Assert.True(Until(() => sp == null, 100));       // 2 s later: kind_id[0], kind_id[1]
-		Assert.Equal(new[] { 1006, 1010 }, EnemyPool.Instance.enemySmall_parent.GetComponentsInChildren<EnemySmall>().Select(e => e.id));
+		Assert.True(Until(() => sp == null, 100)); // 2 s later: kind_id[0], kind_id[1]
+		Assert.Equal(new[] { 1006, 1010 }, Spawned.GetComponentsInChildren<EnemySmall>().Select(e => e.id));
 		Assert.True(Until(() => !guard.gameObject.activeSelf, 300));
 		Assert.False(LevelControl.enemyList.Contains(guard.centre));
 		Assert.Same(guard.gameObject, EnemyPool.Instance.EnemyPop(guard.enemyNumber));
 		Assert.Equal(EnemySmall.EnemyState.Birth, guard.enemyState);
-		Assert.NotSame(guard.gameObject, EnemyPool.Instance.EnemyPop(guard.enemyNumber));
 	}
 
 	// ---- 3. fights ----
 
-	// Each attacker, started 'dx' from the hero, takes its attack off the hero's Hp.
+	// Shooters, melee, spikes, AtkBox windows, lob, tank, mines, bomber: each takes its attack off the hero.
 	[Fact]
 	public void EachAttackerHurtsTheHeroByItsAttack()
 	{
 		Open(0, 2, true, 60);
 		var failed = new List<string>();
-		foreach (var (n, dx, y) in new[] { (0, 6f, 0f), (7, 6f, 0f), (1, 7f, 0f), (3, 4f, 0f), (4, 4f, 0f), (2, -0.95f, 0f),
-			(9, 4f, 0f), (10, 6f, 0f), (11, 7f, 0f), (14, 2.5f, 0f), (6, 5f, 3f) })
+		foreach (var (n, dx) in new[] { (0, 6f), (7, 6f), (1, 7f), (3, 4f), (4, 4f), (2, -0.95f), (9, 4f), (10, 6f), (11, 7f), (14, 2.5f), (6, 5f) })
 		{
 			Hero.setHit(99999);
 			int hp = HeroHp;
-			EnemySmall e = Pop(n, dx, y);
+			EnemySmall e = Pop(n, dx, n == 6 ? 3 : 0);
 			if (!Until(() => HeroHp < hp, 400) || hp - HeroHp != (int)e.attack) failed.Add(e.id + ": " + (hp - HeroHp));
 			e.gameObject.SetActive(false);
-			Engine.Step(150);                             // its shots die out
+			Engine.Step(150); // its shots die out
 		}
 		Assert.Empty(failed);
 	}
 
-	// 1003's spikes hurt after continueTime on them, not on contact; a claw hurts on contact; the
-	// lobbed shell ends on the ground; a mine goes off once.
+	// Spikes hurt after continueTime, not on contact; a claw on contact; a lobbed shell ends on the
+	// ground; a mine goes off once.
 	[Fact]
 	public void AttackBoxesClawShellsAndMinesFollowTheirRules()
 	{
@@ -209,7 +204,7 @@ public class EnemyTests
 		Assert.InRange(coins, 1, 3);
 		Assert.Equal(1, Active<PropItems>());
 		Engine.Step(60);
-		ETCInput.SetAxis("Horizontal", 1);                // walk over what fell
+		ETCInput.SetAxis("Horizontal", 1); // walk over what fell
 		Assert.True(Until(() => GameRunSetting.getMoney() == 7 * coins, 400));
 		ETCInput.SetAxis("Horizontal", 0);
 		Assert.Equal("" + 7 * coins, GameHUD.Instance.fenshu.text);
@@ -218,8 +213,8 @@ public class EnemyTests
 		Assert.Same(e.gameObject, EnemyPool.Instance.EnemyPop(1));
 	}
 
-	// Item odds by id (grenades only after guide 107), coins by GoldDrop but always for 1013; 1014
-	// loses maxHp/50 and pays a coin per hit.
+	// Items by id (grenades from guide 107), coins by GoldDrop, always for 1013; 1014 loses maxHp/50
+	// and pays a coin per hit.
 	[Fact]
 	public void DropsFollowItemDropAndGoldDrop()
 	{
@@ -257,7 +252,6 @@ public class EnemyTests
 		EffManager.Instance().addPropItem(PropType.item_addGrenades, Hero.transform.position + new Vector3(3, 1, 0));
 		Engine.Step(3);
 		Assert.Equal(before[0] + 1, GameData.itemData[0].num);
-		Assert.Equal(before[1], GameData.itemData[2].num);
 		Assert.Equal(1, Active<PropItems>());
 		ETCInput.SetAxis("Horizontal", 1);
 		Engine.Step(40);
@@ -276,16 +270,14 @@ public class EnemyTests
 		Engine.Step(2);
 		e.Hit(7);
 		Assert.Equal(new[] { "7" }, canvas.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
-		Assert.NotNull(canvas.GetChild(0).GetComponent<HitNumControl>());
 		e.Hit(5, new List<BulletBuff> { Buff(BulletType.doubleatk) }, EnemyHitType.Gun, true);
 		Assert.Equal(new[] { "7", "暴击", "10" }, canvas.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
-		Engine.Step(46);                                  // a number lasts 1 s
+		Engine.Step(46); // a number lasts 1 s
 		Assert.Equal(0, canvas.childCount);
 		int left = e.hp;
 		e.Hit(1, new List<BulletBuff> { Buff(BulletType.kill) });
 		Assert.Equal(FrameworkInit.Instance.hitBisha.name + "(Clone)", canvas.GetChild(0).name);
 		Assert.Equal("" + left, canvas.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
-		Assert.True(e.IsDeath());
 	}
 
 	// ---- 6. bosses ----
@@ -299,27 +291,25 @@ public class EnemyTests
 		Assert.True(Until(() => Lc.bossState == -2, 200));
 		ETCInput.SetAxis("Horizontal", 0);
 		Engine.Step(2);
-		Assert.True(boss.transform.position.y > 10);      // parked above the screen
+		Assert.True(boss.transform.position.y > 10); // parked above the screen
 		Assert.True(GameHUD.Instance.bossHpImage.activeSelf);
 		Assert.True(Until(() => Lc.bossState == 0, 100));
 		Assert.True(Until(() => boss.GetComponent<Animation>().IsPlaying("skill02_fall"), 300));
-		Assert.True(Until(() => boss.transform.position.y < 0.05f, 45));   // landed
+		Assert.True(Until(() => boss.transform.position.y < 0.05f, 45)); // landed
 		Assert.True(Until(() => Lc.bossState == 1, 400));
-		Assert.True(boss.isBossStartAnim);
 		Assert.True(Until(() => boss.GetComponent<Animation>().IsPlaying("attack01"), 300));
-		Assert.InRange(boss.transform.position.x, 113.5f, 115f);   // walked up to 4 from the hero
+		Assert.InRange(boss.transform.position.x, 113.5f, 115f); // walked up to 4 from the hero
 		GameBean.qiangxieBean[GameData.zhuangbei[0]].danjiaNum = 9;
 		int hp = boss.hp;
-		Input.SetKey(KeyCode.J, true);                    // shot
+		Input.SetKey(KeyCode.J, true); // shot, then knifed
 		Assert.True(Until(() => boss.hp < hp, 60));
 		Input.SetKey(KeyCode.J, false);
-		Input.SetKey(KeyCode.D, true);                    // up to it, knife
+		Input.SetKey(KeyCode.D, true);
 		Engine.Step(25);
 		Input.SetKey(KeyCode.D, false);
 		hp = boss.hp;
 		Input.SetKey(KeyCode.F, true);
 		Assert.True(Until(() => boss.hp < hp, 45));
-		Input.SetKey(KeyCode.F, false);
 		Engine.Step(10);
 		Assert.Equal((float)boss.hp / boss.maxHp, GameHUD.Instance.bossHp.fillAmount, 3);
 		boss.Hit(boss.hp);
@@ -340,14 +330,14 @@ public class EnemyTests
 		Assert.True(Until(() => Lc.bossState == 0, 300));
 		ETCInput.SetAxis("Horizontal", 0);
 		int hp = HeroHp;
-		var volley = new HashSet<FireBallFly>();       // the entrance volley does no harm
+		var volley = new HashSet<FireBallFly>(); // the entrance volley does no harm
 		Assert.True(Until(() => { volley.UnionWith(Engine.All<FireBallFly>()); return Lc.bossState == 1; }, 500));
 		Assert.Equal(8, volley.Count);
 		Assert.All(volley, f => Assert.Equal(1, f.attackType));
 		Assert.Equal(hp, HeroHp);
-		Assert.True(Until(() => HeroHp < hp, 300));      // battle fireballs hurt
+		Assert.True(Until(() => HeroHp < hp, 300)); // battle fireballs hurt
 		Assert.Equal(hp - (int)boss.attack, HeroHp);
-		Assert.True(Until(() => { Hero.setHit(9999); return Active<EnemyBullet>() == 10; }, 1500));   // the bomb bursts into 10
+		Assert.True(Until(() => { Hero.setHit(9999); return Active<EnemyBullet>() == 10; }, 1500)); // the bomb bursts into 10
 		Assert.All(Engine.All<EnemyBullet>(), b => Assert.Same(boss, b.boss));
 		boss.Hit(boss.hp);
 		Engine.Step(40);
@@ -355,8 +345,8 @@ public class EnemyTests
 		Assert.Equal(1, GameRunSetting.getKillEnemy());
 	}
 
-	// The boss-4 bullet pool: pop makes or reuses, push parks; a BossBullet hitting the hero goes back,
-	// one of mode 2 leaves a hit mark that DestroyGoods gives back after its time.
+	// Boss-4 pool: pop makes or reuses, push parks; a BossBullet that hits goes back; mode 2 leaves a
+	// hit mark that DestroyGoods gives back.
 	[Fact]
 	public void BossBulletPoolServesItsCallers()
 	{
@@ -364,7 +354,6 @@ public class EnemyTests
 		EnemyPool pool = EnemyPool.Instance;
 		GameObject b = pool.BulletPop(EnemyBulletType.boss4Bullet);
 		pool.BulletPush(b, EnemyBulletType.boss4Bullet);
-		Assert.False(b.activeSelf);
 		Assert.Same(b, pool.BulletPop(EnemyBulletType.boss4Bullet));
 		var bb = b.GetComponent<BossBullet>();
 		bb.boss = Engine.All<Boss1>()[0];

@@ -411,8 +411,8 @@ public class LevelFlowTests
 		Lc.player.position = new Vector3(80, 0.05f, 0);
 		Engine.Step(45);
 		Assert.InRange(cam.position.x, 49.9f, 50.1f);
-		// off the ground's end: the fall opens the revive, which puts the player back on the checkpoint
-		Lc.player.position = new Vector3(-30, 0.05f, 0);
+		// into the hole: the fall opens the revive, which puts the player back on the checkpoint
+		Lc.player.position = new Vector3(57, 0.05f, 0);
 		Until(() => Hud.fuhuoPanel.activeSelf, 90);
 		Assert.True(LevelControl.isInHoleDead);
 		GameData.diamond = 200;
