@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 static class B
@@ -121,6 +122,26 @@ static class B
 		return null;
 	}
 
+	// Wires go's Button (or its Toggle, which flips first) to target's handler (target a Type for a static
+	// one) with the inspector's argument; release: the handler of letting go of a held button.
+	public static GameObject Wire(this GameObject go, object target, string method, object arg = null, bool release = false)
+	{
+		Type type = target as Type ?? target.GetType();
+		MethodInfo mi = type.GetMethod(method);
+		Action call = () => mi.Invoke(target is Type ? null : target, arg == null ? null : new[] { arg });
+		var w = go.AddComponent<Wiring>();
+		w.type = type;
+		w.method = method;
+		w.arg = arg is Object o ? o.name : arg?.ToString();
+		if (release || go.GetComponent<Toggle>() != null) w.call = call;
+		else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(() => call());
+		return go;
+	}
+
+	// A new child of parent named name, wired as Wire does.
+	public static GameObject Wire(this Transform parent, string name, object target, string method, object arg = null) =>
+		Go(name, parent).Wire(target, method, arg);
+
 	// n children of parent named name0.., each with component T.
 	public static T[] Many<T>(string name, Transform parent, int n) where T : Component
 	{
@@ -143,6 +164,15 @@ static class B
 		for (int i = 0; i < n; i++) a[i] = Art.Sprite();
 		return a;
 	}
+}
+
+// What the scene's inspector wires on a Button or Toggle: the handler it calls (type, method, the
+// inspector's argument as typed); call, for a Toggle or a release, what it does (a Button's press is its onClick).
+public class Wiring : MonoBehaviour
+{
+	public Type type;
+	public string method, arg;
+	public Action call;
 }
 
 // Blank placeholders for art: assets with nothing in them.

@@ -24,6 +24,7 @@ public static class Program
 		string line;
 		while ((line = input.ReadLine()) != null)
 			if (!Run(line.Trim())) break;
+		Engine.Quit();
 		return 0;
 	}
 
@@ -80,30 +81,37 @@ public static class Program
 
 	static KeyCode Key(string name) => (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 
-	// click Component.method [arg]: what a UI button wired to that handler does. A Button whose onClick
-	// calls the handler is pressed. A Toggle handed over (arg = its GameObject's name), or the Toggle
-	// field named after a setX handler, flips first, as clicking the toggle does.
+	// click Component.method [arg]: a player's tap on the Button (or Toggle, which flips) that the scene
+	// wires to that handler with that inspector argument, if it is active and on the screen; a held
+	// button's release handler lets go of it.
 	static void Click(string arg)
 	{
 		string[] w = arg.Split(new[] { ' ' }, 2);
 		int dot = w[0].LastIndexOf('.');
-		string method = w[0].Substring(dot + 1);
-		Type type = FindType(w[0].Substring(0, dot));
-		object target = Live(type);
-		foreach (Button button in Engine.All<Button>())
-			if (button.gameObject.activeInHierarchy && ((List<UnityEngine.Events.UnityAction>)B.Get(button.onClick, "listeners"))
-				.Any(l => l.Target == target && l.Method.Name == method))
-			{
-				button.onClick.Invoke();
-				return;
-			}
-		MethodInfo mi = type.GetMethods(All).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (w.Length > 1 ? 1 : 0))
-			?? throw new MissingMethodException(type.Name + "." + method);
-		object[] args = w.Length > 1 ? new[] { Convert(w[1], mi.GetParameters()[0].ParameterType) } : null;
-		Toggle toggle = args?[0] as Toggle;
-		if (toggle == null && method.StartsWith("set")) toggle = type.GetField(method.Substring(3).ToLower(), All)?.GetValue(target) as Toggle;
+		string type = w[0].Substring(0, dot), method = w[0].Substring(dot + 1), value = w.Length > 1 ? w[1].Trim() : null;
+		Wiring hit = Engine.All<Wiring>().FirstOrDefault(x => x.type.Name == type && x.method == method && x.arg == value
+			&& x.gameObject.activeInHierarchy && OnScreen(x.transform));
+		if (hit == null) { Console.WriteLine("error: no button for " + arg + " on the screen"); return; }
+		// A dialogue or a forced click covers the screen: only the forced click's target is above it.
+		ScenarioManager sm = ScenarioManager._Instance;
+		if (sm != null && sm.canvas.activeInHierarchy && !(sm.clickMask.parent != sm.canvas.transform && hit.transform.IsChildOf(sm.clickMask.parent)))
+		{
+			Console.WriteLine("error: " + arg + " lies under the dialogue");
+			return;
+		}
+		Toggle toggle = hit.GetComponent<Toggle>();
 		if (toggle != null) toggle.isOn = !toggle.isOn;
-		mi.Invoke(mi.IsStatic ? null : target, args);
+		if (hit.call != null) hit.call();
+		else hit.GetComponent<Button>().onClick.Invoke();
+	}
+
+	// A player taps only what lies on the screen: inside its canvas's 854 x 480 (the width by which the
+	// armoury slides out of sight).
+	static bool OnScreen(Transform t)
+	{
+		Canvas canvas = t.GetComponentInParent<Canvas>();
+		Vector3 p = canvas == null ? Vector3.zero : canvas.transform.InverseTransformPoint(t.position);
+		return Mathf.Abs(p.x) < 427 && Mathf.Abs(p.y) < 240;
 	}
 
 	// The live component of a type: an active one if there is one.
@@ -151,6 +159,7 @@ public static class Program
 			{
 				string[] args = p.Groups[3].Value == "" ? new string[0] : p.Groups[3].Value.Split(',');
 				MethodInfo mi = t.GetMethods(All).First(x => x.Name == name && x.GetParameters().Length == args.Length);
+				if (mi.ReturnType == typeof(void)) throw new Exception("show reads: " + name + " returns nothing");
 				cur = mi.Invoke(self, args.Select((s, k) => Convert(s.Trim(), mi.GetParameters()[k].ParameterType)).ToArray());
 			}
 			else throw new MissingMemberException(t.Name + "." + name);
@@ -175,6 +184,7 @@ public static class Program
 		string ownerPath = m.Groups[1].Value;
 		if (m.Groups[3].Success)
 		{
+			if (!Saved(ownerPath)) throw new Exception("set writes saved progress (GameData, GameBean) and inspector fields only");
 			var list = (IList)Eval(ownerPath);
 			Type lt = list.GetType();
 			list[int.Parse(m.Groups[3].Value)] = Convert(text, lt.IsArray ? lt.GetElementType() : lt.GetGenericArguments()[0]);
@@ -185,9 +195,17 @@ public static class Program
 		MemberInfo mem = isType ? t.GetMember(m.Groups[2].Value, All).FirstOrDefault(IsStatic) : null;
 		object owner = mem != null ? null : isType ? Live(t) : Eval(ownerPath);
 		mem = mem ?? owner.GetType().GetMember(m.Groups[2].Value, All).First();
+		if (!Saved(ownerPath) && !(owner is Component && mem is FieldInfo fi && !fi.IsStatic
+				&& (fi.IsPublic || fi.IsDefined(typeof(SerializeField))) && !fi.IsDefined(typeof(HideInInspector)))
+			&& !(owner is Transform && Regex.IsMatch(mem.Name, "^local(Position|EulerAngles|Scale)$")))
+			throw new Exception("set writes saved progress (GameData, GameBean) and inspector fields only");
 		if (mem is FieldInfo f) f.SetValue(owner, Convert(text, f.FieldType));
 		else ((PropertyInfo)mem).SetValue(owner, Convert(text, ((PropertyInfo)mem).PropertyType));
 	}
+
+	// A path into the player's saved progress: the statics of GameData and GameBean and what they hold.
+	static bool Saved(string path) => Regex.IsMatch(path, @"^(GameData|GameBean)(\.\w+|\[\w+\])*$")
+		&& !path.StartsWith("GameData.Instance");
 
 	static bool IsStatic(MemberInfo m) => m is FieldInfo f ? f.IsStatic : m is PropertyInfo p ? p.GetMethod.IsStatic : m is MethodInfo mi && mi.IsStatic;
 
@@ -196,6 +214,11 @@ public static class Program
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(string)) return s;
 		if (t == typeof(Type)) return FindType(s);
+		if (t == typeof(Vector3))
+		{
+			float[] v = s.Trim('(', ')').Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+			return new Vector3(v[0], v[1], v[2]);
+		}
 		if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}

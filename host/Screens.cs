@@ -13,13 +13,14 @@ static class Screens
 		Add<LevelControl>("LevelControl", root).isUI = true;
 		Transform canvas = Go("Canvas", root, typeof(Canvas)).transform;
 		Transform tips = Go("tips", canvas).transform;
-		Add<Gold>("Gold", canvas).Fill();
-		Add<Diamond>("Diamond", canvas).Fill();
+		Add<Gold>("Gold", canvas).Fill().transform.Wire("add", typeof(GameData), "openGold");
+		Add<Diamond>("Diamond", canvas).Fill().transform.Wire("add", typeof(GameData), "openDiamond");
 		QiangxieScript qx = Armoury(canvas);
 		Add<LobbyHUDControl>("LobbyHUDControl", canvas).Set("parent", tips, "guide_zhuangbei", qx.zhuangbei.transform,
 			"guide_shengji", qx.shengji.transform).Fill();
-		Shop(canvas);
-		LibaoPanel(canvas);
+		canvas.Wire("shop", Shop(canvas), "openShop", 2);
+		Libao libao = LibaoPanel(canvas);
+		for (int i = 0; i < 6; i++) canvas.Wire("libao" + i, libao, "openLibao", i);
 		var renwu = Add<renwuScript>("renwu", canvas);
 		renwu.Set("renwuName", new Text[3], "jindu", new Text[3], "lingqu", new GameObject[3]).Fill();
 		int n = GameData.chengjiuData.Count;
@@ -36,18 +37,23 @@ static class Screens
 		Go("ad", canvas, typeof(Image)).AddComponent<Delay>().delayTime = 2;
 		// The settings toggles (their handlers are GameData.setYinyue/setYinxiao).
 		Transform settings = Go("settings", canvas).transform;
-		Add<Toggle>("yinyue", settings).isOn = GameData.yinyue == 1;
-		Add<Toggle>("yinxiao", settings).isOn = GameData.yinxiao == 1;
+		foreach (string name in new[] { "yinyue", "yinxiao" })
+		{
+			var toggle = Add<Toggle>(name, settings);
+			toggle.isOn = (int)typeof(GameData).GetField(name).GetValue(null) == 1;
+			toggle.gameObject.Wire(typeof(GameData), "set" + char.ToUpper(name[0]) + name.Substring(1), toggle);
+		}
 		root.gameObject.SetActive(true);
 	}
 
-	// The armoury: 17 gun cells from qiangxiePrefab (0 selected, 1 icon, 2 name, 3 stars at 5..9, 4 red dot)
-	// and the preview player (showPlayer's child 0, isUI).
+	// The armoury: the lobby's two gun slots open its panel, which slides in with 17 gun cells from
+	// qiangxiePrefab (0 selected, 1 icon, 2 name, 3 stars at 5..9, 4 red dot; a tap chooses the gun), the
+	// preview player (showPlayer's child 0, isUI) and the buttons to buy, equip, upgrade, max out and close.
 	static QiangxieScript Armoury(Transform canvas)
 	{
 		var qx = Add<QiangxieScript>("Qiangxie", canvas);
-		Transform t = qx.transform;
-		GameObject cell = Go("qiangxiePrefab", Go("templates", t).Off().transform, typeof(Image));
+		Transform t = Go("qiangxiePanel", qx.transform).transform;
+		GameObject cell = Go("qiangxiePrefab", Go("templates", t).Off().transform, typeof(Image), typeof(GunCell));
 		Go("xuanzhong", cell.transform);
 		Go("icon", cell.transform, typeof(Image));
 		Go("name", cell.transform, typeof(Image));
@@ -59,13 +65,21 @@ static class Screens
 		qx.Set("qiangxiePrefab", cell, "upTypeSprite", Sprites(2), "goumaiSprite", Sprites(2), "yijianmanjiSprite", Sprites(2),
 			"qiangNameSprite", Sprites(17), "qiangIconSprite", Sprites(17), "zhuangbeixuanzhong", Sprites(2),
 			"qiang1xx", Objs("qiang1x", t, 5), "qiang2xx", Objs("qiang2x", t, 5), "showPlayer", show,
-			"zhuangbei", Go("zhuangbei", t, typeof(Button)), "shengji", Go("shengji", t, typeof(Button))).Fill();
-		qx.zhuangbei.GetComponent<Button>().onClick.AddListener(qx.zhuangbeiqiang);
-		qx.shengji.GetComponent<Button>().onClick.AddListener(qx.up);
+			"zhuangbei", Go("zhuangbei", t).Wire(qx, "zhuangbeiqiang"), "shengji", Go("shengji", t).Wire(qx, "up"),
+			"qiangxiePanel", t.gameObject, "qiangxiePrefabParent", Go("qiangxieList", t).transform,
+			"goumai", Add<Image>("goumai", t), "yijianmanji", Add<Image>("yijianmanji", t), "qiang1", Add<Image>("qiang1", t),
+			"qiang2", Add<Image>("qiang2", t)).Fill();
+		qx.goumai.gameObject.Wire(qx, "buy");
+		qx.yijianmanji.gameObject.Wire(qx, "yijianmanjiButton");
+		qx.qiang1.gameObject.Wire(qx, "OpenQiangxiePanel", 0);
+		qx.qiang2.gameObject.Wire(qx, "OpenQiangxiePanel", 1);
+		t.Wire("close", qx, "CloseQiangxiePanel");
+		for (int i = 0; i < 2; i++) qx.transform.Wire("slot" + i, qx, "OpenQiangxiePanel", i);
 		return qx;
 	}
 
-	static void Shop(Transform canvas)
+	// The shop: its tabs (toggle 1 gold, 2 diamonds, 0 packs), the buys on each, the close button.
+	static Shop Shop(Transform canvas)
 	{
 		var shop = Add<Shop>("Shop", canvas);
 		GameObject plane = Go("shangchengPlane", shop.transform);
@@ -74,15 +88,24 @@ static class Screens
 			"goldObj", Go("goldObj", all).Off(), "diamondObj", Go("diamondObj", all).Off(),
 			"toggle", Many<Toggle>("toggle", plane.transform, 3)).Fill();
 		shop.huodePlane.SetActive(false);
+		for (int i = 0; i < 3; i++) shop.toggle[i].gameObject.Wire(shop, "openShop", (i + 2) % 3);
+		for (int i = 0; i < GameData.goldData.Count; i++) shop.goldObj.transform.Wire("buy" + i, shop, "buyGold", i);
+		for (int i = 0; i < GameData.diamondData.Count; i++) shop.diamondObj.transform.Wire("buy" + i, shop, "buyDiamond", i);
+		for (int i = 0; i < 4; i++) shop.libaoObj.transform.Wire("buy" + i, shop, "openLibao", i);
+		plane.transform.Wire("close", shop, "closeShop");
 		plane.SetActive(false);
+		return shop;
 	}
 
-	static void LibaoPanel(Transform canvas)
+	static Libao LibaoPanel(Transform canvas)
 	{
 		var libao = Add<Libao>("Libao", canvas);
 		GameObject plane = Go("libaoPlane", libao.transform);
 		libao.Set("libaoPlane", plane, "libaoObj", Objs("libao", plane.transform, 7, false)).Fill();
+		plane.transform.Wire("buy", libao, "buyLibao");
+		plane.transform.Wire("close", libao, "closeLibao");
 		plane.SetActive(false);
+		return libao;
 	}
 
 	// ScenarioManager on an object that stays active; its canvas (dialog module, click mask) starts hidden.
@@ -117,8 +140,6 @@ static class Screens
 		string[] buttons = { "att", "yinliaobao", "zhiyuanbao", "jump", "shoulei", "dao" };
 		foreach (string b in buttons) Go(b, bottom.transform, typeof(Image));
 		Transform hpBox = bottom.transform.GetChild(1), missile = bottom.transform.GetChild(2), shoulei = bottom.transform.GetChild(4);
-		Wire(hpBox, hud.useHpBox);
-		Wire(missile, hud.useMissileBox);
 		Go("num", shoulei, typeof(Text));
 		var items = new Image[6];
 		for (int i = 0; i < 6; i++)
@@ -137,18 +158,74 @@ static class Screens
 			"choujiangBuySprite", Sprites(2), "choujiangItem", items).Fill();
 		hud.yinyue.isOn = GameData.yinyue == 1;
 		hud.yinxiao.isOn = GameData.yinxiao == 1;
+		HudButtons(hud);
 		foreach (string panel in new[] { "jinggao", "goldPanel", "winPanel", "choujiangPanel", "losePanel", "pausePanel", "fuhuoPanel",
 			"tuichuPanel", "shouleiLibao", "yiliaobaoLibao", "zhiyuanbaoLibao", "bossHpImage", "etcInputLeft", "etcInputRight" })
 			((GameObject)Get(hud, panel)).SetActive(false);
 		foreach (string c in new[] { "winObj", "loseObj", "playerhit", "playerHpWarning", "playerHpBoxWarning", "playerMissileBoxWarning" })
 			((Component)Get(hud, c)).gameObject.SetActive(false);
-		Add<GuideControl>("GuideControl", canvas).Fill();
+		var guide = Add<GuideControl>("GuideControl", canvas).Fill();
+		guide.uiGuide.transform.SetParent(guide.planeBack.transform, false);
+		guide.uiGuide.Wire(guide, "onClick");
 		Scenario(canvas);
 		Shop(canvas);
 		LibaoPanel(canvas);
 		root.gameObject.SetActive(true);
 	}
 
-	// A Button on target wired to handler, as the scene's button is.
-	static void Wire(Transform target, UnityAction handler) => target.gameObject.AddComponent<Button>().onClick.AddListener(handler);
+	// The buttons a player presses in a level, on the panels that GameHUD shows and hides for them; the
+	// bottom bar's held buttons let go through their release handlers.
+	static void HudButtons(GameHUD hud)
+	{
+		Transform bottom = hud.bottomPanel.transform;
+		bottom.GetChild(1).gameObject.Wire(hud, "useHpBox");
+		bottom.GetChild(2).gameObject.Wire(hud, "useMissileBox");
+		bottom.GetChild(3).gameObject.Wire(hud, "jumpDown").Wire(hud, "jumpUp", null, true);
+		bottom.GetChild(4).gameObject.Wire(hud, "shouleiAtt").Wire(hud, "shouleiUp", null, true);
+		bottom.GetChild(5).gameObject.Wire(hud, "qiangxieAtt").Wire(hud, "qiangxieAttUp", null, true);
+		bottom.Wire("huanqiang", hud, "huanqiang");
+		hud.topPanel.transform.Wire("pause", hud, "openPause");
+		Transform pause = Into(hud.pausePanel, hud.yinyue, hud.yinxiao);
+		hud.yinyue.gameObject.Wire(hud, "setYinyue");
+		hud.yinxiao.gameObject.Wire(hud, "setYinxiao");
+		foreach (string h in new[] { "closePause", "openTuichu", "chonglai" }) pause.Wire(h, hud, h);
+		foreach (string h in new[] { "backMap", "backLobby", "closeTuichu" }) hud.tuichuPanel.transform.Wire(h, hud, h);
+		foreach (string h in new[] { "fuhuo", "closeFuhuo" }) hud.fuhuoPanel.transform.Wire(h, hud, h);
+		Transform win = Into(hud.winObj.gameObject, hud.chongxinkaishi, hud.jixuyouxi);
+		Into(hud.winPanel, hud.winObj);
+		hud.chongxinkaishi.Wire(hud, "chonglai");
+		hud.jixuyouxi.gameObject.Wire(hud, "backMap");
+		foreach (string h in new[] { "backLobbyUp", "closeWin" }) win.Wire(h, hud, h);
+		Transform lose = Into(hud.loseObj.gameObject, hud.shibaiItemNum);
+		Into(hud.losePanel, hud.loseObj);
+		foreach (string h in new[] { "chonglai", "backMap", "backLobbyUp", "closeLose" }) lose.Wire(h, hud, h);
+		for (int i = 0; i < 3; i++) lose.Wire("buyItem" + i, hud, "buyItem", i);
+		Into(hud.goldPanel, hud.goldLingqu, hud.goldQueding, hud.goldClose, hud.goldNumText);
+		hud.goldLingqu.Wire(hud, "qiangjinbi");
+		hud.goldQueding.Wire(hud, "buyGold");
+		hud.goldClose.Wire(hud, "closeGold");
+		Transform cards = Into(hud.choujiangObj.gameObject, hud.choujiangItem);
+		Into(hud.choujiangPanel, hud.choujiangObj);
+		for (int i = 0; i < hud.choujiangItem.Length; i++) hud.choujiangItem[i].gameObject.Wire(hud, "chouqu", i);
+		Into(cards.gameObject, hud.choujiangClose.Wire(hud, "closeChoujiang").Off(), hud.quanbugoumai.Wire(hud, "buyAll").Off(),
+			hud.quanbulingqu.Wire(hud, "buyAll").Off());
+		hud.shouleiLibao.transform.Wire("buy", hud, "buyShouleiLibao");
+		hud.yiliaobaoLibao.transform.Wire("buy", hud, "buyYiliaobaoLibao");
+		hud.zhiyuanbaoLibao.transform.Wire("buy", hud, "buyZhiyuanbaoLibao");
+	}
+
+	// Puts the objects (GameObjects or components') under panel, as the scene nests them; gives the panel.
+	static Transform Into(GameObject panel, params object[] things)
+	{
+		foreach (object o in things)
+			foreach (object x in o as System.Array ?? new[] { o })
+				(x is GameObject g ? g.transform : ((Component)x).transform).SetParent(panel.transform, false);
+		return panel.transform;
+	}
+}
+
+// An armoury cell's tap chooses its gun (the cell is named by its index when the armoury makes it).
+public class GunCell : MonoBehaviour
+{
+	void Start() => gameObject.Wire(QiangxieScript.Instance, "tab", int.Parse(name));
 }

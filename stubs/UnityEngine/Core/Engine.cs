@@ -263,6 +263,16 @@ namespace UnityEngine
 			}
 		}
 
+		// The app quits: every live script gets OnApplicationQuit, then every object is destroyed
+		// (OnDisable, OnDestroy).
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.destroyed && mb.awoken) Messages.Send(mb, "OnApplicationQuit", null);
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parentT == null) DestroyNow(go);
+		}
+
 		// Forgets every object, time, input and pending work; keeps the registered scene builders.
 		public static void Reset()
 		{

@@ -84,6 +84,11 @@ namespace UnityEngine
 
 		// ---- hierarchy ----
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+		public bool IsChildOf(Transform p)
+		{
+			for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
+			return false;
+		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
