@@ -16,8 +16,9 @@ static class Screens
 		Add<Gold>("Gold", canvas).Fill().transform.Wire("add", typeof(GameData), "openGold");
 		Add<Diamond>("Diamond", canvas).Fill().transform.Wire("add", typeof(GameData), "openDiamond");
 		QiangxieScript qx = Armoury(canvas);
-		Add<LobbyHUDControl>("LobbyHUDControl", canvas).Set("parent", tips, "guide_zhuangbei", qx.zhuangbei.transform,
+		var lobby = Add<LobbyHUDControl>("LobbyHUDControl", canvas).Set("parent", tips, "guide_zhuangbei", qx.zhuangbei.transform,
 			"guide_shengji", qx.shengji.transform).Fill();
+		canvas.Wire("map", lobby, "openMap");
 		canvas.Wire("shop", Shop(canvas), "openShop", 2);
 		Libao libao = LibaoPanel(canvas);
 		for (int i = 0; i < 6; i++) canvas.Wire("libao" + i, libao, "openLibao", i);
@@ -123,7 +124,14 @@ static class Screens
 	{
 		Transform root = Root("MapHUD");
 		Transform canvas = Go("Canvas", root, typeof(Canvas)).transform;
-		Add<MapHUDControl>("MapHUDControl", canvas).parent = Go("tips", canvas).transform;
+		var map = Add<MapHUDControl>("MapHUDControl", canvas);
+		map.parent = Go("tips", canvas).transform;
+		// One Button per choice: chapters zhang0..3, modes guanType0/1, levels guan0..11, and back to the lobby.
+		Transform t = map.transform;
+		for (int i = 0; i < 4; i++) t.Wire("zhang" + i, map, "setZhang", i);
+		for (int i = 0; i < 2; i++) t.Wire("guanType" + i, map, "setGuanType", i);
+		for (int i = 0; i < 12; i++) t.Wire("guan" + i, map, "openGuan", i);
+		t.Wire("back", map, "backLobby");
 		root.gameObject.SetActive(true);
 	}
 

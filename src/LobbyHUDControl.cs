@@ -77,6 +77,15 @@ public class LobbyHUDControl : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 打开地图界面
+	/// </summary>
+	public void openMap()
+	{
+		Music.Instance().playSound("UIButton");
+		LoadLevel.loadLevel(LoadLevel.SceneName.MapHUD.ToString());
+	}
+
+	/// <summary>
 	/// 刷新红点（可领取的任务、成就，可升级的枪械），tanchu为true时亮着的红点弹出
 	/// </summary>
 	public void setHongdian(bool tanchu)
