@@ -51,7 +51,7 @@ static class Prefabs
 		return root;
 	}
 
-	// One gun: BulletMaker with its fire point; 12 and 14 spray a flame, 15 is a laser.
+	// One gun: BulletMaker with its fire point; 12 and 14 spray a flame, 15 fires laser bullets.
 	static GameObject Gun(int id, Transform group)
 	{
 		GameObject g = Go("gun" + id, group).At(0, 1.2f, 0.3f);
@@ -63,8 +63,7 @@ static class Prefabs
 			GameObject flame = Go("bullet_Fire", fp.transform).Box(1, 1, true, 0, 3).At(0, 0, 1.5f).Off();
 			bm.Set("fireGun", Add<ParticleSystem>("fireGun", g.transform), "bullet_f", flame.AddComponent<bullet_Fire>());
 		}
-		else if (id == 15) bm.Set("LaserGun", Go("LaserGun", fp.transform));
-		else bm.Set("gunFire", Add<ParticleSystem>("gunFire", fp.transform));
+		else bm.Set("gunFire", Add<ParticleSystem>("gunFire", fp.transform), "gunType", id == 15 ? BulletType.laser : BulletType.normal);
 		g.SetActive(false);
 		return g;
 	}
@@ -92,7 +91,7 @@ static class Prefabs
 		int id = 1001 + n;
 		bool fly = id == 1007;
 		GameObject root = Go("Enemy_" + id, holder).Tag("Enemy", "Enemy").Box(1, 2, false, 1, 1);
-		root.AddComponent<Rigidbody>();
+		root.AddComponent<Rigidbody>().isKinematic = fly; // a flier keeps its height
 		if (id == 1006) root.AddComponent<MeshRenderer>().sharedMaterial = Art.Mat();
 		Anim.Legacy(root, fly ? new[] { "Run", "Attack", "idle", "move", "hit", "die", "attack01" } : new[] { "idle", "move", "hit", "die", "attack01" });
 		Transform t = root.transform;
@@ -195,12 +194,14 @@ static class Prefabs
 		}
 		else
 		{
-			Go("AtkBox", t).Box(2, 2, true, 1).At(0, 0.82f, 2).Off();
+			Go("AtkBox", t).Box(2, 2, true, 1, 6).At(0, 0.82f, 2).Off();
 			b = root.AddComponent<Boss1>().Set("atkBoss", Go("atkBoss", t).Box(2, 3, true, 1.5f).Off(),
 				"attack1Effect", Go("attack1Effect", t).Off(), "jump1Effect", Go("jump1Effect", t).Off(),
 				"jump2Effect", Go("jump2Effect", t).Off(), "chargeEffect", Go("chargeEffect", t).Off());
 		}
 		b.Set("centre", centre, "deathEffect", Go("deathEffect", t).Off(), "HitEffects", Objs("hitEffect", t, 5, false));
+		// The swing, the charge and the shockwave hurt the hero by the boss's attack.
+		foreach (string n in new[] { "AtkBox", "atkBoss", "attack1_obj" }) if (t.Find(n)) t.Find(n).gameObject.AddComponent<BossAtkBox>().boss = b;
 		return root;
 	}
 

@@ -321,6 +321,25 @@ public class EnemyTests
 		Assert.True(GameHUD.Instance.winPanel.activeSelf);
 	}
 
+	// The swing's AtkBox and the charge's atkBoss take the boss's attack off the hero once each and
+	// count the hit for the boss's next move (isHit, hitCount).
+	[Fact]
+	public void Boss1SwingAndChargeHurtTheHeroByItsAttack()
+	{
+		Open(0, 5, true, 105);
+		Boss1 boss = Engine.All<Boss1>()[0];
+		ETCInput.SetAxis("Horizontal", 1);
+		Assert.True(Until(() => Lc.bossState == -2, 200));
+		ETCInput.SetAxis("Horizontal", 0);
+		int hp = HeroHp;
+		Assert.True(Until(() => HeroHp < hp, 900));
+		Assert.Equal((hp - (int)boss.attack, true, 1), (HeroHp, boss.isHit, boss.hitCount));
+		Assert.True(Until(() => boss.atkBoss.activeSelf, 900));
+		hp = HeroHp;
+		Assert.True(Until(() => !boss.atkBoss.activeSelf, 600));
+		Assert.Equal(hp - (int)boss.attack, HeroHp);
+	}
+
 	[Fact]
 	public void Boss3TeleportsVolleysBurstsAndDies()
 	{

@@ -294,4 +294,20 @@ public class PlayerTests
 		Engine.Step(20);
 		Assert.Equal(hp, e.hp);
 	}
+
+	// The laser gun (15) fires laser bullets: the first hit takes its damage and pops its number.
+	[Fact]
+	public void TheLaserGunHurtsAndShowsItsHitNumber()
+	{
+		Play(15);
+		Press(KeyCode.E);
+		Press(KeyCode.D);
+		EnemySmall e = Enemy(5);
+		int hp = e.hp;
+		Input.SetKey(KeyCode.J, true);
+		for (int i = 0; i < 30 && e.hp == hp; i++) Engine.Step(1);
+		Input.SetKey(KeyCode.J, false);
+		Transform canvas = Get<Transform>(LevelControl.Instance, "worldCanvas");
+		Assert.Contains("" + (hp - e.hp), canvas.GetComponentsInChildren<Text>().Select(t => t.text));
+	}
 }
