@@ -2,7 +2,6 @@
 // script file given as the first argument or from standard input.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -184,7 +183,7 @@ public static class Program
 		string ownerPath = m.Groups[1].Value;
 		if (m.Groups[3].Success)
 		{
-			if (!Saved(ownerPath)) throw new Exception("set writes saved progress (GameData, GameBean) and inspector fields only");
+			if (!Saved(ownerPath)) throw new Exception(SetRefused);
 			var list = (IList)Eval(ownerPath);
 			Type lt = list.GetType();
 			list[int.Parse(m.Groups[3].Value)] = Convert(text, lt.IsArray ? lt.GetElementType() : lt.GetGenericArguments()[0]);
@@ -195,13 +194,19 @@ public static class Program
 		MemberInfo mem = isType ? t.GetMember(m.Groups[2].Value, All).FirstOrDefault(IsStatic) : null;
 		object owner = mem != null ? null : isType ? Live(t) : Eval(ownerPath);
 		mem = mem ?? owner.GetType().GetMember(m.Groups[2].Value, All).First();
-		if (!Saved(ownerPath) && !(owner is Component && mem is FieldInfo fi && !fi.IsStatic
-				&& (fi.IsPublic || fi.IsDefined(typeof(SerializeField))) && !fi.IsDefined(typeof(HideInInspector)))
-			&& !(owner is Transform && Regex.IsMatch(mem.Name, "^local(Position|EulerAngles|Scale)$")))
-			throw new Exception("set writes saved progress (GameData, GameBean) and inspector fields only");
+		if (!Saved(ownerPath) && !Inspector(owner, mem)) throw new Exception(SetRefused);
 		if (mem is FieldInfo f) f.SetValue(owner, Convert(text, f.FieldType));
 		else ((PropertyInfo)mem).SetValue(owner, Convert(text, ((PropertyInfo)mem).PropertyType));
 	}
+
+	const string SetRefused = "set writes saved progress (GameData, GameBean) and inspector fields only";
+
+	// What the editor's inspector shows of a live component: its public or [SerializeField] instance
+	// fields, and a Transform's local position, rotation and scale.
+	static bool Inspector(object owner, MemberInfo mem) =>
+		owner is Component && mem is FieldInfo f && !f.IsStatic && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+			&& !f.IsDefined(typeof(HideInInspector))
+		|| owner is Transform && Regex.IsMatch(mem.Name, "^local(Position|EulerAngles|Scale)$");
 
 	// A path into the player's saved progress: the statics of GameData and GameBean and what they hold.
 	static bool Saved(string path) => Regex.IsMatch(path, @"^(GameData|GameBean)(\.\w+|\[\w+\])*$")

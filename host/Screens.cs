@@ -38,12 +38,12 @@ static class Screens
 		Go("ad", canvas, typeof(Image)).AddComponent<Delay>().delayTime = 2;
 		// The settings toggles (their handlers are GameData.setYinyue/setYinxiao).
 		Transform settings = Go("settings", canvas).transform;
-		foreach (string name in new[] { "yinyue", "yinxiao" })
-		{
-			var toggle = Add<Toggle>(name, settings);
-			toggle.isOn = (int)typeof(GameData).GetField(name).GetValue(null) == 1;
-			toggle.gameObject.Wire(typeof(GameData), "set" + char.ToUpper(name[0]) + name.Substring(1), toggle);
-		}
+		var yinyue = Add<Toggle>("yinyue", settings);
+		var yinxiao = Add<Toggle>("yinxiao", settings);
+		yinyue.isOn = GameData.yinyue == 1;
+		yinxiao.isOn = GameData.yinxiao == 1;
+		yinyue.gameObject.Wire(typeof(GameData), "setYinyue", yinyue);
+		yinxiao.gameObject.Wire(typeof(GameData), "setYinxiao", yinxiao);
 		root.gameObject.SetActive(true);
 	}
 
@@ -186,11 +186,11 @@ static class Screens
 	static void HudButtons(GameHUD hud)
 	{
 		Transform bottom = hud.bottomPanel.transform;
-		bottom.GetChild(1).gameObject.Wire(hud, "useHpBox");
-		bottom.GetChild(2).gameObject.Wire(hud, "useMissileBox");
+		hud.guide_YinLiaoBao.gameObject.Wire(hud, "useHpBox");
+		hud.guide_ZhiYuanBao.gameObject.Wire(hud, "useMissileBox");
 		bottom.GetChild(3).gameObject.Wire(hud, "jumpDown").Wire(hud, "jumpUp", null, true);
-		bottom.GetChild(4).gameObject.Wire(hud, "shouleiAtt").Wire(hud, "shouleiUp", null, true);
-		bottom.GetChild(5).gameObject.Wire(hud, "qiangxieAtt").Wire(hud, "qiangxieAttUp", null, true);
+		hud.guide_ShouLei.gameObject.Wire(hud, "shouleiAtt").Wire(hud, "shouleiUp", null, true);
+		hud.guide_Dao.gameObject.Wire(hud, "qiangxieAtt").Wire(hud, "qiangxieAttUp", null, true);
 		bottom.Wire("huanqiang", hud, "huanqiang");
 		hud.topPanel.transform.Wire("pause", hud, "openPause");
 		Transform pause = Into(hud.pausePanel, hud.yinyue, hud.yinxiao);
