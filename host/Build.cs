@@ -123,8 +123,8 @@ static class B
 	}
 
 	// Wires go's Button (or its Toggle, which flips first) to target's handler (target a Type for a static
-	// one) with the inspector's argument; release: the handler of letting go of a held button.
-	public static GameObject Wire(this GameObject go, object target, string method, object arg = null, bool release = false)
+	// one) with the inspector's argument; held: a held button's pointer down or up, with no Button.
+	public static GameObject Wire(this GameObject go, object target, string method, object arg = null, bool held = false)
 	{
 		Type type = target as Type ?? target.GetType();
 		MethodInfo mi = type.GetMethod(method);
@@ -133,7 +133,7 @@ static class B
 		w.type = type;
 		w.method = method;
 		w.arg = arg is Object o ? o.name : arg?.ToString();
-		if (release || go.GetComponent<Toggle>() != null) w.call = call;
+		if (held || go.GetComponent<Toggle>() != null) w.call = call;
 		else (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(() => call());
 		return go;
 	}
@@ -167,7 +167,7 @@ static class B
 }
 
 // What the scene's inspector wires on a Button or Toggle: the handler it calls (type, method, the
-// inspector's argument as typed); call, for a Toggle or a release, what it does (a Button's press is its onClick).
+// inspector's argument as typed); call, for a Toggle or a held button's down or up, what it does (a Button's press is its onClick).
 public class Wiring : MonoBehaviour
 {
 	public Type type;

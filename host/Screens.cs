@@ -182,16 +182,17 @@ static class Screens
 	}
 
 	// The buttons a player presses in a level, on the panels that GameHUD shows and hides for them; the
-	// bottom bar's held buttons let go through their release handlers.
+	// bottom bar's held buttons are pressed and let go (pointer down and up) through their own handlers.
 	static void HudButtons(GameHUD hud)
 	{
 		Transform bottom = hud.bottomPanel.transform;
 		hud.guide_YinLiaoBao.gameObject.Wire(hud, "useHpBox");
 		hud.guide_ZhiYuanBao.gameObject.Wire(hud, "useMissileBox");
-		bottom.GetChild(3).gameObject.Wire(hud, "jumpDown").Wire(hud, "jumpUp", null, true);
-		hud.guide_ShouLei.gameObject.Wire(hud, "shouleiAtt").Wire(hud, "shouleiUp", null, true);
-		hud.guide_Dao.gameObject.Wire(hud, "qiangxieAtt").Wire(hud, "qiangxieAttUp", null, true);
+		bottom.GetChild(3).gameObject.Wire(hud, "jumpDown", null, true).Wire(hud, "jumpUp", null, true);
+		hud.guide_ShouLei.gameObject.Wire(hud, "shouleiAtt", null, true).Wire(hud, "shouleiUp", null, true);
+		hud.guide_Dao.gameObject.Wire(hud, "qiangxieAtt", null, true).Wire(hud, "qiangxieAttUp", null, true);
 		bottom.Wire("huanqiang", hud, "huanqiang");
+		bottom.Wire("changeGun", hud, "changeGun");
 		hud.topPanel.transform.Wire("pause", hud, "openPause");
 		Transform pause = Into(hud.pausePanel, hud.yinyue, hud.yinxiao);
 		hud.yinyue.gameObject.Wire(hud, "setYinyue");

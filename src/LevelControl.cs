@@ -159,6 +159,7 @@ public class LevelControl : MonoBehaviour
         player = obj.transform;
         playerObj = obj.GetComponent<player>();
         playerObj.setNewLifePoint(startPoint);
+        TalkingDataControl.OnEvent(skin, 0);
     }
 
     void Update()

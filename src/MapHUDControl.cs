@@ -64,6 +64,7 @@ public class MapHUDControl : MonoBehaviour
 			return;
 		}
 		GameData.guanID = guanID;
+		TalkingDataControl.onBegin("" + guanID);
 		LoadLevel.loadLevel("Level" + GameData.zhangID + "_" + id);
 	}
 

@@ -1,4 +1,5 @@
 // The map: reached from the lobby, its buttons choose the chapter, the mode and the level; a locked level is refused.
+using TalkingData;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,10 +21,13 @@ public class MapTests
 		Press("guan1");
 		Assert.Equal("MapHUD", Harness.Scene);
 		Assert.Equal("关卡未开放", MapHUDControl.Instance.parent.GetChild(0).GetChild(0).GetComponent<Text>().text);
-		// A new player's first level is the tutorial.
+		Assert.DoesNotContain(TalkingDataRecord.calls, c => c.StartsWith("TDGAMission.OnBegin"));
+		// A new player's first level is the tutorial: reported begun, the recruit (hero 0) on stage.
 		Press("guan0");
 		Assert.Equal("Level0_0", Harness.Scene);
 		Assert.NotEmpty(Engine.All<ChangePlayer>());
+		Assert.Contains("TDGAMission.OnBegin(0)", TalkingDataRecord.calls);
+		Assert.Contains("TalkingDataGA.OnEvent(主角id=0上场次数, 主角上场=1)", TalkingDataRecord.calls);
 
 		GameData.guideProgress = 110;
 		GameBean.levelBean[14].starYX = 0;

@@ -193,7 +193,7 @@ public class PlayerTests
 		Assert.True(p.gun_action[GameRunSetting.gunReadyData[3][0]].allGun[GameRunSetting.gunReadyData[3][1]].activeSelf);
 		GameHUD.Instance.huanqiang();
 		Assert.Equal(0, Get<int>(p, "currentGunID"));
-		GameHUD.Instance.changeGun();
+		Program.Run("click GameHUD.changeGun");
 		Assert.Equal(3, Get<int>(p, "currentGunID"));
 		Assert.Equal(1, GameData.currentSlot);
 		Assert.EndsWith("/" + GameData.qiangxieData[3].zidanMax[0], GameHUD.Instance.zidanshu.text);

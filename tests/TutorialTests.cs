@@ -114,8 +114,9 @@ public class TutorialTests
 		Assert.Same(Sm.clickMask.parent, grenade);
 		Assert.Same(Sm.canvas.transform, grenade.parent);
 		Assert.False(Stick());
-		Hud.shouleiAtt();
-		Hud.shouleiUp();
+		// a held button: pressed and let go, as the start's click does
+		Program.Run("click GameHUD.shouleiAtt");
+		Program.Run("click GameHUD.shouleiUp");
 		Assert.Same(Hud.bottomPanel.transform, grenade.parent);
 		Assert.Same(Sm.canvas.transform, Sm.clickMask.parent);
 		Assert.False(Sm.canvas.activeSelf);
