@@ -82,7 +82,7 @@ public static class Program
 
 	// click Component.method [arg]: a player's tap on the Button (or Toggle, which flips) that the scene
 	// wires to that handler with that inspector argument, if it is active and on the screen; a held
-	// button's release handler lets go of it.
+	// button's press and release handlers are its pointer down and up.
 	static void Click(string arg)
 	{
 		string[] w = arg.Split(new[] { ' ' }, 2);

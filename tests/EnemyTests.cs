@@ -42,6 +42,16 @@ public class EnemyTests
 		return done();
 	}
 
+	// Level 0_g, quiet, the hero put at x 105 and walked right until bossState is state.
+	static T WalkToBoss<T>(int g, int state, int frames) where T : Component
+	{
+		Open(0, g, true, 105);
+		ETCInput.SetAxis("Horizontal", 1);
+		Assert.True(Until(() => Lc.bossState == state, frames));
+		ETCInput.SetAxis("Horizontal", 0);
+		return Engine.All<T>()[0];
+	}
+
 	static BulletBuff Buff(BulletType t) => new GameObject("buff").AddComponent<BulletBuff>().init(t, 0, 0, 0);
 
 	// ---- 1. data ----
@@ -285,11 +295,7 @@ public class EnemyTests
 	[Fact]
 	public void Boss1DropsInAttacksAndDiesIntoTheWin()
 	{
-		Open(0, 5, true, 105);
-		Boss1 boss = Engine.All<Boss1>()[0];
-		ETCInput.SetAxis("Horizontal", 1);
-		Assert.True(Until(() => Lc.bossState == -2, 200));
-		ETCInput.SetAxis("Horizontal", 0);
+		Boss1 boss = WalkToBoss<Boss1>(5, -2, 200);
 		Engine.Step(2);
 		Assert.True(boss.transform.position.y > 10); // parked above the screen
 		Assert.True(GameHUD.Instance.bossHpImage.activeSelf);
@@ -326,11 +332,7 @@ public class EnemyTests
 	[Fact]
 	public void Boss1SwingAndChargeHurtTheHeroByItsAttack()
 	{
-		Open(0, 5, true, 105);
-		Boss1 boss = Engine.All<Boss1>()[0];
-		ETCInput.SetAxis("Horizontal", 1);
-		Assert.True(Until(() => Lc.bossState == -2, 200));
-		ETCInput.SetAxis("Horizontal", 0);
+		Boss1 boss = WalkToBoss<Boss1>(5, -2, 200);
 		int hp = HeroHp;
 		Assert.True(Until(() => HeroHp < hp, 900));
 		Assert.Equal((hp - (int)boss.attack, true, 1), (HeroHp, boss.isHit, boss.hitCount));
@@ -343,11 +345,7 @@ public class EnemyTests
 	[Fact]
 	public void Boss3TeleportsVolleysBurstsAndDies()
 	{
-		Open(0, 11, true, 105);
-		Boss3 boss = Engine.All<Boss3>()[0];
-		ETCInput.SetAxis("Horizontal", 1);
-		Assert.True(Until(() => Lc.bossState == 0, 300));
-		ETCInput.SetAxis("Horizontal", 0);
+		Boss3 boss = WalkToBoss<Boss3>(11, 0, 300);
 		int hp = HeroHp;
 		var volley = new HashSet<FireBallFly>(); // the entrance volley does no harm
 		Assert.True(Until(() => { volley.UnionWith(Engine.All<FireBallFly>()); return Lc.bossState == 1; }, 500));
