@@ -392,8 +392,10 @@ public class Boss3 : BossBase {
 		if(!attack1Effect.activeSelf){
 			anim.Play("attack03");
 			JudgePlayerPos();
-			thisAudio.clip=audioClips[2];
-			thisAudio.Play();
+			if(thisAudio.clip!=audioClips[2] || !thisAudio.isPlaying){
+				thisAudio.clip=audioClips[2];
+				thisAudio.Play();
+			}
 		}else if(attack1Timer>=1.3f){
 			attack1_obj.transform.Translate(Vector3.forward * 4 * Time.deltaTime , Space.Self);
 			if(Camera.main.WorldToScreenPoint(attack1_obj.transform.position).x<=-50 || Camera.main.WorldToScreenPoint(attack1_obj.transform.position).x>=Screen.width+50){

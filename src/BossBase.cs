@@ -100,7 +100,7 @@ public class BossBase : EnemyBase
     /// </summary>
     protected void Update()
     {
-        if (thisAudio.volume != GameData.yinxiao)
+        if (thisAudio != null && thisAudio.volume != GameData.yinxiao)
         {
 
             thisAudio.volume = (float)GameData.yinxiao;
@@ -231,6 +231,7 @@ public class BossBase : EnemyBase
         }
 
         hp -= attack;
+        EnemyHitEffect(hitType);
 
         HpNumberEffect(attack, buff, isCritical);
 

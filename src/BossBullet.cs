@@ -56,7 +56,7 @@ public class BossBullet : MonoBehaviour
 
         yield return null;
 
-        EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
+        EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4SkyBullet);
     }
 
     void Update()
@@ -82,6 +82,10 @@ public class BossBullet : MonoBehaviour
         if (timer >= 10 && goods == 0)
         {
             EnemyPool.Instance.BulletPush(gameObject, EnemyBulletType.boss4Bullet);
+        }
+        else if (timer >= 10 && goods == 1)
+        {
+            gameObject.SetActive(false);
         }
     }
 

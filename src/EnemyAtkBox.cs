@@ -73,6 +73,7 @@ public class EnemyAtkBox : MonoBehaviour
                 //我要反弹特效
                 var bulletEffect = GameObject.Instantiate(BulletEffect1007);
                 bulletEffect.transform.position = transform.position;
+                Destroy(bulletEffect, 1);
 
                 gameObject.SetActive(false);
 
@@ -100,6 +101,7 @@ public class EnemyAtkBox : MonoBehaviour
                 {
                     var bulletEffect = GameObject.Instantiate(BulletEffect1007);
                     bulletEffect.transform.position = transform.position;
+                    Destroy(bulletEffect, 1);
 
                     gameObject.SetActive(false);
                 }

@@ -66,7 +66,7 @@ public class EnemyBullet : MonoBehaviour
 
         }
         if (Camera.main.WorldToScreenPoint(transform_this.position).x > Screen.width + 50 ||
-            Camera.main.WorldToScreenPoint(transform_this.position).x > Screen.width + 50)
+            Camera.main.WorldToScreenPoint(transform_this.position).x < -50)
         {
             Destroy(gameObject);
         }

@@ -166,7 +166,7 @@ public class EnemyControl : MonoBehaviour
             else if (powerDistance <= int.Parse(weaponEndArray[0]))//小于的情况下
             {
 
-                powerDistance = int.Parse(weaponEndArray[0]) - 1;
+                powerDistance = int.Parse(weaponEndArray[0]) + 1;
 
             }
 

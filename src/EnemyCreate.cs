@@ -154,7 +154,7 @@ public class EnemyCreate : MonoBehaviour {
 
     private IEnumerator effectTimer()
     {
-        if (LevelControl.isPause||LevelControl.gameState!=LevelControl.GameState.Run)
+        while (LevelControl.isPause||LevelControl.gameState!=LevelControl.GameState.Run)
         {
             yield return null;
         }
@@ -162,7 +162,7 @@ public class EnemyCreate : MonoBehaviour {
         effect.SetActive(true);
         yield return new WaitForSeconds(0.5f);
 
-        if (LevelControl.isPause||LevelControl.gameState!=LevelControl.GameState.Run)
+        while (LevelControl.isPause||LevelControl.gameState!=LevelControl.GameState.Run)
         {
             yield return null;
         }
@@ -214,7 +214,7 @@ public class EnemyCreate : MonoBehaviour {
 
             if(initType==InitType.TimeType)
             {
-                index = Random.Range(0, kind_id.Length-1);
+                index = Random.Range(0, kind_id.Length);
             }
             else
             {              
@@ -252,7 +252,7 @@ public class EnemyCreate : MonoBehaviour {
 
             if(initType==InitType.TimeType)
             {
-                index = Random.Range(0, kind_id.Length - 1);
+                index = Random.Range(0, kind_id.Length);
             }
             else
             {
@@ -284,7 +284,7 @@ public class EnemyCreate : MonoBehaviour {
         {
             if (initType == InitType.TimeType)
             {
-                index = Random.Range(0, kind_id.Length-1);
+                index = Random.Range(0, kind_id.Length);
             }
             else
             {

@@ -471,7 +471,7 @@ public class EnemySmall : EnemyBase
                         float oriProbability = goodsDrop[i].probability;
                         float probability = oriProbability * 100;
                         int temp = UnityEngine.Random.Range(0, 100);
-                        if (temp <= probability)
+                        if (temp < probability)
                         {
                             EffManager.Instance().addPropItem(PropType.item_addHpBox, centre.position);
                         }
@@ -493,7 +493,7 @@ public class EnemySmall : EnemyBase
                         float oriProbability = goodsDrop[i].probability;
                         float probability = oriProbability * 100;
                         int temp = UnityEngine.Random.Range(0, 100);
-                        if (temp <= probability)
+                        if (temp < probability)
                         {
                             EffManager.Instance().addPropItem(PropType.item_addGrenades, centre.position);
                         }
@@ -510,7 +510,7 @@ public class EnemySmall : EnemyBase
                         float oriProbability = goodsDrop[i].probability;
                         float probability = oriProbability * 100;
                         int temp = UnityEngine.Random.Range(0, 100);
-                        if (temp <= probability)
+                        if (temp < probability)
                         {
                             EffManager.Instance().addPropItem(PropType.item_addhp, centre.position);
                         }
@@ -527,7 +527,7 @@ public class EnemySmall : EnemyBase
                         float oriProbability = goodsDrop[i].probability;
                         float probability = oriProbability * 100;
                         int temp = UnityEngine.Random.Range(0, 100);
-                        if (temp <= probability)
+                        if (temp < probability)
                         {
                             EffManager.Instance().addPropItem(PropType.item_addBullet, centre.position);
                         }
@@ -538,8 +538,8 @@ public class EnemySmall : EnemyBase
 
         }
         //金币掉落
-        int temp2 = UnityEngine.Random.Range(0, 101);
-        if (temp2 <= gold.probability || id == 1013)
+        int temp2 = UnityEngine.Random.Range(0, 100);
+        if (temp2 < gold.probability || id == 1013)
         {
             int temp1 = UnityEngine.Random.Range(gold.minNum, gold.maxNum + 1);
             int money = temp1 * gold.unitPrice;
@@ -1223,6 +1223,7 @@ public class EnemySmall : EnemyBase
             EffManager.Instance().addMoney(gold.unitPrice, centre.position,1);
         }
         hp = hp - attack_out;
+        EnemyHitEffect(hitType);
         HpNumberEffect(attack_out, buff, isCritical);
         if (hp <= 0)
         {
@@ -1249,8 +1250,8 @@ public class EnemySmall : EnemyBase
             hp_canvas.SetActive(true);
         }
         hpValue = (float)hp / (float)maxHp;
-        StopCoroutine(HpEffectIE());
-        StartCoroutine(HpEffectIE());
+        StopCoroutine("HpEffectIE");
+        StartCoroutine("HpEffectIE");
         if (!isDestruction && material_this != null)
         {
             if (material_this.color != Color.red && material_this.color != Color.blue)
@@ -1466,7 +1467,7 @@ public class EnemySmall : EnemyBase
             yield return null;
         
         material_this.color = myColor;
-        moveSpeed = moveSpeed * 2;
+        moveSpeed = maxMoveSpeed;
         if (anim != null && anim["attack01"] != null)
         {
             anim["attack01"].speed = 1;

@@ -68,13 +68,14 @@ public class EnemyTests
 		Assert.Equal((1, "巨锤暴君", (int)(3000 * pa), 80 * pa, 2 * 1.15f), (boss.id, boss.name, boss.maxHp, boss.attack, boss.moveSpeed));
 	}
 
-	// EnemyFighting: hero power minus level power picks the factor (1 before guide 7); hero mode x HeroLevel.
+	// EnemyFighting: hero power minus level power picks the factor (1 before guide 7), clamped into the
+	// first and the last row; hero mode x HeroLevel.
 	[Fact]
 	public void PowerGapAndHeroModeScaleEnemies()
 	{
 		Open(0, 1, true, 60);
 		int lp = GameData.levelData[1].power;
-		foreach (var (gap, k) in new[] { (600, 0.8f), (500, 1f), (1, 1f), (0, 1.2f), (-700, 1.5f), (-2000, 2f) })
+		foreach (var (gap, k) in new[] { (600, 0.8f), (500, 1f), (1, 1f), (0, 1.2f), (-700, 1.5f), (-2000, 2f), (-200000, 2f) })
 		{
 			GameData.power = lp + gap;
 			Assert.Equal(k, new GameObject().AddComponent<EnemyControl>().PowerAddition);
@@ -110,6 +111,19 @@ public class EnemyTests
 		Assert.All(wave, e => Assert.Contains(e.enemyNumber, sp.kind_id));
 		Assert.True(Until(() => sp == null, 140)); // the second wave was its last
 		Assert.Equal(6, Spawned.childCount);
+	}
+
+	// Each side of a time spawner draws every kind it lists, the last one too.
+	[Fact]
+	public void TimeSpawnersDrawEveryListedKind()
+	{
+		Open(0, 2);
+		EnemyCreate[] sides = Engine.All<EnemyCreate>().Where(c => c.name != "EnemyCreateDeath").OrderBy(c => c.name).Take(3).ToArray();
+		for (int i = 0; i < 3; i++)
+			(sides[i].kind_id, sides[i].enemyNum, sides[i].refreshCount, sides[i].dis) = (new[] { 0, i + 1 }, 12, 1, 100f);
+		Assert.Equal(new[] { EnemyCreate.InitPos.Left, EnemyCreate.InitPos.Right, EnemyCreate.InitPos.Round }, sides.Select(c => c.initPos));
+		Assert.True(Until(() => sides.All(c => c == null), 200));
+		Assert.Superset(new HashSet<int> { 1, 2, 3 }, Spawned.GetComponentsInChildren<EnemySmall>().Select(e => e.enemyNumber).ToHashSet());
 	}
 
 	// The DeathType spawner waits for its enemy; the dead enemy goes back to the pool of its number.
@@ -190,6 +204,20 @@ public class EnemyTests
 		Engine.Step(30);
 		Assert.Equal(hp - 100, HeroHp);
 		Assert.True(bomb == null);
+	}
+
+	// Ice halves the speed and a knockback stops the enemy for 0.5 s; both over, it walks at full speed.
+	[Fact]
+	public void IceAndKnockbackWearOffToFullSpeed()
+	{
+		Open(0, 1, true, 60);
+		EnemySmall e = Pop(1, 6);
+		Engine.Step(2);
+		e.Hit(1, new List<BulletBuff> { Buff(BulletType.ice).init(BulletType.ice, 0, 1, 0) });
+		Assert.Equal(e.maxMoveSpeed / 2, e.moveSpeed);
+		e.Hit(1, new List<BulletBuff> { Buff(BulletType.beatback) });
+		Engine.Step(90);
+		Assert.Equal(e.maxMoveSpeed, e.moveSpeed);
 	}
 
 	// ---- 4. death and drops ----
@@ -354,6 +382,10 @@ public class EnemyTests
 		Assert.Equal(hp, HeroHp);
 		Assert.True(Until(() => HeroHp < hp, 300)); // battle fireballs hurt
 		Assert.Equal(hp - (int)boss.attack, HeroHp);
+		boss.audioClips[2] = AudioClip.Create("attack03", 88200, 1, 44100, false); // a two-second cry
+		Assert.True(Until(() => { Hero.setHit(9999); return boss.GetComponent<Animation>().IsPlaying("attack03"); }, 900));
+		Engine.Step(20);
+		Assert.InRange(boss.GetComponent<AudioSource>().time, 0.4f, 0.5f); // the shockwave's windup cries once
 		Assert.True(Until(() => { Hero.setHit(9999); return Active<EnemyBullet>() == 10; }, 1500)); // the bomb bursts into 10
 		Assert.All(Engine.All<EnemyBullet>(), b => Assert.Same(boss, b.boss));
 		boss.Hit(boss.hp);
@@ -363,7 +395,8 @@ public class EnemyTests
 	}
 
 	// Boss-4 pool: pop makes or reuses, push parks; a BossBullet that hits goes back; mode 2 leaves a
-	// hit mark that DestroyGoods gives back.
+	// hit mark that DestroyGoods gives back, and goes back to its pool at its path's end; mode 1 ends
+	// after 10 s.
 	[Fact]
 	public void BossBulletPoolServesItsCallers()
 	{
@@ -394,5 +427,17 @@ public class EnemyTests
 		Engine.Step(46);
 		Assert.False(mark.gameObject.activeSelf);
 		Assert.Same(mark.gameObject, pool.BulletPop(EnemyBulletType.Boss4BulletHit));
+		BossBullet.goods = 2;
+		sky = pool.BulletPop(EnemyBulletType.boss4SkyBullet);
+		sky.GetComponent<BossBullet>().path = new List<Vector3> { Hero.transform.position + 20 * Vector3.up };
+		sky.SetActive(true);
+		Engine.Step(5);
+		Assert.Same(sky, pool.BulletPop(EnemyBulletType.boss4SkyBullet));
+		BossBullet.goods = 1;
+		b.transform.position = Hero.transform.position + 20 * Vector3.up;
+		b.SetActive(true);
+		Engine.Step(460);
+		BossBullet.goods = 0;
+		Assert.False(b.activeSelf);
 	}
 }

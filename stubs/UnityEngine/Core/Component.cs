@@ -78,6 +78,18 @@ namespace UnityEngine
 			foreach (Coroutine co in Engine.coroutines)
 				if (co.owner == this && co.root == routine) co.done = true;
 		}
+		// By name: StopCoroutine(name) ends every run that StartCoroutine(name) began.
+		public Coroutine StartCoroutine(string methodName)
+		{
+			Coroutine co = StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
+			if (co != null) co.methodName = methodName;
+			return co;
+		}
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine co in Engine.coroutines)
+				if (co.owner == this && co.methodName == methodName) co.done = true;
+		}
 
 		// ---- Invoke (fires even while the object is inactive) ----
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Timer(this, methodName, Time.time + time)); }

@@ -25,6 +25,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator root;
+		internal string methodName;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		int steppedFrame;
