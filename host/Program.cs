@@ -17,7 +17,6 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Boot.Start();
 		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
 		string line;
@@ -56,7 +55,7 @@ public static class Program
 				case "keyup": Input.SetKey(Key(arg), false); break;
 				case "axis":
 					string[] a = arg.Split(' ');
-					float v = float.Parse(a[1]);
+					float v = float.Parse(a[1], CultureInfo.InvariantCulture);
 					ETCInput.SetAxis(a[0], v);
 					Input.SetAxis(a[0], v);
 					break;

@@ -8,6 +8,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One parsed gun row; gunBuff always holds at least one entry, the shared GunBuffNomal when the
@@ -97,7 +98,7 @@ public class BulletData
         float[] result = new float[datas.Length];
         for (int i = 0; i < result.Length; i++)
         {
-            result[i] = float.Parse(datas[i]);
+            result[i] = float.Parse(datas[i], CultureInfo.InvariantCulture);
         }
 
         return result;
@@ -111,13 +112,13 @@ public class BulletData
         string[] datas = data.Trim().Split('\t');
         result.iconID = int.Parse(datas[1]);
         result.atk = int.Parse(datas[2]);
-        result.atkLvAdd = float.Parse(datas[3]);
-        result.time_fire = float.Parse(datas[4]);
-        result.speed = float.Parse(datas[5]);
+        result.atkLvAdd = float.Parse(datas[3], CultureInfo.InvariantCulture);
+        result.time_fire = float.Parse(datas[4], CultureInfo.InvariantCulture);
+        result.speed = float.Parse(datas[5], CultureInfo.InvariantCulture);
         result.gunType = int.Parse(datas[6]);
         result.onceFireNum = int.Parse(datas[7]);
-        result.time_onceFireOver = float.Parse(datas[8]);
-        result.range_onceFirefire = float.Parse(datas[9]);
+        result.time_onceFireOver = float.Parse(datas[8], CultureInfo.InvariantCulture);
+        result.range_onceFirefire = float.Parse(datas[9], CultureInfo.InvariantCulture);
         // Cell 10 is either -1 for no buffs or several entries joined by ';'.
         if (!datas[10].Equals("-1"))
         {
@@ -133,7 +134,7 @@ public class BulletData
         }
 
         result.range_BaoJi = int.Parse(datas[11]);
-        result.reloadTime = float.Parse(datas[12]);
+        result.reloadTime = float.Parse(datas[12], CultureInfo.InvariantCulture);
 
         return result;
     }
@@ -168,8 +169,8 @@ public class BulletData
         gunBuff_.bBuff = new BulletBuff();
 
         string[] bBuff = gunBuff[0].Trim().Split(',');
-        gunBuff_.bBuff.init(getBType(int.Parse(bBuff[0])), float.Parse(bBuff[1]), float.Parse(bBuff[2]),float.Parse(bBuff[3]));
-        gunBuff_.random = float.Parse(gunBuff[1]);
+        gunBuff_.bBuff.init(getBType(int.Parse(bBuff[0])), float.Parse(bBuff[1], CultureInfo.InvariantCulture), float.Parse(bBuff[2], CultureInfo.InvariantCulture),float.Parse(bBuff[3], CultureInfo.InvariantCulture));
+        gunBuff_.random = float.Parse(gunBuff[1], CultureInfo.InvariantCulture);
         return gunBuff_;
     }
 

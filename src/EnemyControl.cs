@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using LitJson;
+using System.Globalization;
 
 public class EnemyControl : MonoBehaviour
 {
@@ -172,7 +173,7 @@ public class EnemyControl : MonoBehaviour
 
             if (powerDistance > int.Parse(weaponString[0]) && powerDistance <= int.Parse(weaponString[1]))
             {
-                PowerAddition = float.Parse(weaponString[2]);
+                PowerAddition = float.Parse(weaponString[2], CultureInfo.InvariantCulture);
 
                 Debug.Log("增加的战斗力提成为================" + powerAddition);
                 return;
@@ -189,7 +190,7 @@ public class EnemyControl : MonoBehaviour
 
         string[] lineArray = MyTools.splitTxt(MyTools.loadTxt("HeroLevel"));
 
-        HeroLevel = float.Parse(lineArray[1]);
+        HeroLevel = float.Parse(lineArray[1], CultureInfo.InvariantCulture);
 
     }
 
@@ -219,7 +220,7 @@ public class EnemyControl : MonoBehaviour
 
             }
 
-            wordInfo.probability = float.Parse(wordArray[2]);
+            wordInfo.probability = float.Parse(wordArray[2], CultureInfo.InvariantCulture);
             goodsDrop.Add(wordInfo);
         }
     }

@@ -3,6 +3,7 @@
  * for the coins an enemy drops. StrategyEnemy and StrategyGold read the tables for EnemyControl.
  */
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 小怪信息
@@ -63,11 +64,11 @@ public class StrategyEnemy
 			EnemyInfo t = new EnemyInfo ();
 			t.name = content [0];
 			t.id = int.Parse (content [1]);
-			t.attackDis = float.Parse (content [2]);
-			t.moveSpeed = float.Parse (content [3]);
+			t.attackDis = float.Parse (content [2], CultureInfo.InvariantCulture);
+			t.moveSpeed = float.Parse (content [3], CultureInfo.InvariantCulture);
 			t.hp = int.Parse (content [4]);
-			t.attack = float.Parse (content [5]);
-			t.attackSpeed = float.Parse (content [6]);
+			t.attack = float.Parse (content [5], CultureInfo.InvariantCulture);
+			t.attackSpeed = float.Parse (content [6], CultureInfo.InvariantCulture);
 			enemys.Add (line - 1, t);
 		}
 		return enemys;
@@ -85,10 +86,10 @@ public class StrategyEnemy
 			t.id = int.Parse (content [0]);
 			t.name = content [1];
 			t.hp = int.Parse (content [2]);
-			t.moveSpeed = float.Parse (content [3]);
-			t.attack = float.Parse (content [4]);
-			t.attackInterval = float.Parse (content [5]);
-			t.attackDis = float.Parse (content [6]);
+			t.moveSpeed = float.Parse (content [3], CultureInfo.InvariantCulture);
+			t.attack = float.Parse (content [4], CultureInfo.InvariantCulture);
+			t.attackInterval = float.Parse (content [5], CultureInfo.InvariantCulture);
+			t.attackDis = float.Parse (content [6], CultureInfo.InvariantCulture);
 			bosses [line - 1] = t;
 		}
 		return bosses;

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using System;
 using System.Diagnostics;
 using DG.Tweening;
+using System.Globalization;
 
 public class GameData : MonoBehaviour
 {
@@ -504,7 +505,7 @@ public class GameData : MonoBehaviour
 			t.info = content[1];//str
 			t.type = int.Parse (content[2]);//int
 			t.id=int.Parse (content[3]);//int
-			t.xuqiu = float.Parse (content[4]);//float
+			t.xuqiu = float.Parse (content[4], CultureInfo.InvariantCulture);//float
 			t.jiangliType = int.Parse (content[5]);//int
 			t.jiangliID = int.Parse (content[6]);//int
 			t.jiangliNum = int.Parse (content[7]);//int
@@ -668,7 +669,7 @@ public class GameData : MonoBehaviour
 			for(int i=0;i<t1.Length;i++){
 				t.upPrice[i] = int.Parse (t1[i]);//int
 			}
-			t.shesu = float.Parse (content[6]);//float
+			t.shesu = float.Parse (content[6], CultureInfo.InvariantCulture);//float
 			t.buyType = int.Parse (content[7]);//int
 			t.buyPrice = int.Parse (content[8]);//int
 			t.crit = int.Parse (content[9]);//int
@@ -928,7 +929,7 @@ public class GameData : MonoBehaviour
 			//content[0]是第c列,content[1]是第d列
 
 			//-----------------------------------------------------
-			heroLevelNum = float.Parse (content[1]);//float
+			heroLevelNum = float.Parse (content[1], CultureInfo.InvariantCulture);//float
 			//-----------------------------------------------------
 		}
 	}

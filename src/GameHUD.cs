@@ -528,15 +528,15 @@ public class GameHUD : MonoBehaviour {
         if(lose == true) {
             return;
         }
-        Time.timeScale = 0.75f;
         uiOut();
         LevelControl.Instance.playerObj.setWin();
         LevelControl.gameState = 1;
         if(win == false) {
             win = true;
+            Time.timeScale = 0.75f;
             Invoke("openWin1", 0.6f);
+            TalkingDataControl.onCompleted("" + GameData.guanID);
         }
-        TalkingDataControl.onCompleted("" + GameData.guanID);
     }
 
     void openWin1() {
@@ -1004,6 +1004,25 @@ public class GameHUD : MonoBehaviour {
         fanpai2[id].SetActive(true);
         choujiangItem[id].sprite = choujiangkapai[2];
         randItem(0, id);
+        // The picked card is the player's; buyOk grants the other five.
+        switch(zhongjiangType[id]) {
+            case 0:
+                Gold.Instance.setGold(zhongjiangNum[id]);
+                break;
+            case 1:
+                Diamond.Instance.setDiamond(zhongjiangNum[id]);
+                break;
+            case 2:
+                GameData.itemData[0].num += zhongjiangNum[id];
+                break;
+            case 3:
+                GameData.itemData[1].num += zhongjiangNum[id];
+                break;
+            case 4:
+                GameData.itemData[2].num += zhongjiangNum[id];
+                break;
+        }
+        SaveData.save();
 
         while(true) {
             choujiangID2 = rand.Next(0, 6);

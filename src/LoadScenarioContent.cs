@@ -20,9 +20,9 @@ public class LoadScenarioContent {
         string text = MyTools.loadTxt("Scenario");//剧情对话内容按照格式输入
         //分割出各个剧情，格式以连续的-为分隔符
         string temp = "----------------------------------------------";
-        // Every single '-' acts as a separator and the empty pieces are removed, so any run of
-        // dashes splits two scenes.
-        string[] tempStr = text.Split(temp.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        // The whole run of dashes is the separator and empty pieces are removed, so a '-' inside a
+        // line stays text.
+        string[] tempStr = text.Split(new string[] { temp }, System.StringSplitOptions.RemoveEmptyEntries);
 
         //读取剧情内容
         for (int i = 0; i < tempStr.Length; i++) {

@@ -15,7 +15,6 @@ public class MoneyFly : MonoBehaviour
     public void init(int money)
     {
         this.money = money;
-        this.money = 7;
     }
     // Update is called once per frame
     void Update()

@@ -103,9 +103,10 @@ public class ScenarioDialog : Scenario {
         // With one module, the speaker simply takes module 0. With several, an empty module takes
         // the speaker, and if that module is 0, the first entry with a different name fills module
         // 1 in gray. A module already naming the speaker turns white, while the other of the first
-        // two shows the next entry in gray. For example, with entries A, B, A and empty modules, A
-        // fills module 0 and B fills module 1 in gray; then B's turn whitens module 1 and puts A
-        // in module 0 in gray.
+        // two turns gray and shows the next entry if that is someone else (a speaker in the last of
+        // more than two modules has no next module). For example, with entries A, B, A and empty
+        // modules, A fills module 0 and B fills module 1 in gray; then B's turn whitens module 1 and
+        // puts A in module 0 in gray.
         if (dm.Length < 1) {
             return;
         }
@@ -141,13 +142,13 @@ public class ScenarioDialog : Scenario {
                     if (count != -1) {
                         dm [count].head.color = Color.white;
                         if (count == 1) {
-                            if (index + 1 < sci.contentList.Count) {
+                            if (index + 1 < sci.contentList.Count && sci.contentList [index + 1].name != name) {
                                 dm [count - 1].head.sprite = GetSprite (sci.contentList [index + 1].headPortrait);
                                 dm [count - 1].personName.text = sci.contentList [index + 1].name;
                             }
                             dm [count - 1].head.color = Color.gray;
-                        } else {
-                            if (index + 1 < sci.contentList.Count) {
+                        } else if (count + 1 < dm.Length) {
+                            if (index + 1 < sci.contentList.Count && sci.contentList [index + 1].name != name) {
                                 dm [count + 1].head.sprite = GetSprite (sci.contentList [index + 1].headPortrait);
                                 dm [count + 1].personName.text = sci.contentList [index + 1].name;
                             }

@@ -17,10 +17,12 @@ public class UVAnimation : MonoBehaviour
 	private int index;
 	
 	private int _lastIndex = -1;
+	private float _startTime;
 	
 	void Start ()
 	{
 		_size = new Vector2 (1.0f / _uvTieX, 1.0f / _uvTieY);
+		_startTime = Time.timeSinceLevelLoad;
 		
 		_myRenderer = GetComponent<MeshRenderer>();
 		
@@ -32,10 +34,10 @@ public class UVAnimation : MonoBehaviour
 	void Update ()
 	{
 		// Calculate index
-		if ((int)(Time.timeSinceLevelLoad * _fps) / (_uvTieX * _uvTieY) > 0) {
+		if ((int)((Time.timeSinceLevelLoad - _startTime) * _fps) / (_uvTieX * _uvTieY) > 0) {
 			return;
 		}
-		int index = (int)(Time.timeSinceLevelLoad * _fps) % (_uvTieX * _uvTieY);
+		int index = (int)((Time.timeSinceLevelLoad - _startTime) * _fps) % (_uvTieX * _uvTieY);
 		if (index != _lastIndex) {
 			int uIndex = index % _uvTieX;
 			int vIndex = index / _uvTieX;

@@ -1,6 +1,6 @@
 /*
  * Scrolls the texture of the material at index on this renderer. Each frame it adds xspeed and
- * yspeed, scaled by the fixed time step, to the texture offset.
+ * yspeed, scaled by the frame's time, to the texture offset.
  */
 using UnityEngine;
 
@@ -20,8 +20,8 @@ public class UVScroll : MonoBehaviour
 	
 	private void Update ()
 	{
-		this.v2.x += Time.fixedDeltaTime * this.xspeed;
-		this.v2.y += Time.fixedDeltaTime * this.yspeed;
+		this.v2.x += Time.deltaTime * this.xspeed;
+		this.v2.y += Time.deltaTime * this.yspeed;
 		this.renderer.materials [index].mainTextureOffset = this.v2;
 	}
 }

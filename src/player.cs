@@ -122,6 +122,10 @@ public class player : MonoBehaviour
                 setMoveSplit(1);
             }
         }
+        else
+        {
+            setMoveSplit(1);
+        }
     }
 
     void Start()
@@ -210,7 +214,7 @@ public class player : MonoBehaviour
             bombATK = pifuData.getBombAtk(GameRunSetting.getPlayerLv());
 
             petAddATK_100 = pifuData.getPetAddAtk_100(GameRunSetting.getPlayerLv());
-            hpBoxAddhp = (HpMax * (40 + pifuData.getHpBoxAddHp_100(GameRunSetting.getPlayerLv()))) / 100;
+            hpBoxAddhp = (int)((long)HpMax * (40 + pifuData.getHpBoxAddHp_100(GameRunSetting.getPlayerLv())) / 100);
                      
 
             initKnifeBuff(pifuData);
@@ -1596,12 +1600,12 @@ public class player : MonoBehaviour
     {
         List<BulletBuff> needBullet = new List<BulletBuff>();
 
-        for (int i = 0; i < knifeBuff.Count; i++)
+        for (int i = 0; i < BulletData.knifeBuff[knifeID].gunBuff.Count; i++)
         {
             GunBuff g = BulletData.knifeBuff[knifeID].gunBuff[i];
             if (Random.Range(0f, 1f) < g.random)
             {
-                needBullet.Add(knifeBuff[i]);
+                needBullet.Add(g.bBuff);
             }
 
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -119,6 +120,25 @@ public class DataTests
 		Assert.Equal(new[] { "医疗包", "手雷", "血瓶", "弹夹" }, ec.goodsDrop.Select(g => g.name));
 		Assert.Contains(1012, ec.goodsDrop[0].idArray);
 		Assert.NotNull(ec.goldDrop);
+	}
+
+	// A phone whose locale writes decimals with a comma reads the tables' decimals as they are written.
+	[Fact]
+	public void DecimalsReadTheSameUnderACommaLocale()
+	{
+		object Decimals()
+		{
+			Harness.Boot();
+			Harness.Level(0, 2, 2);
+			EnemyControl ec = EnemyControl.Instance;
+			return (GameData.heroLevelNum, GameData.qiangxieData[0].shesu, BulletData.gunMaker[0].time_fire, BulletData.knifeBuff[1].gunBuff[0].random,
+				ec.HeroLevel, ec.goodsDrop[0].probability, ec.enemyInfo_idiction[0].attackDis, ec.bossInfos[1].moveSpeed);
+		}
+		object invariant = Decimals();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Assert.Equal(invariant, Decimals()); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	// Progress saved by the game's own jobs (buying a gun with gold, the music toggle) comes back on a

@@ -74,7 +74,8 @@ public class DecorationTests
 		Assert.True(sign.activeSelf);                     // Start does not run again
 	}
 
-	// UVScroll, UVAnimation and the burn-out pulse write their values into the renderers' materials.
+	// UVScroll, UVAnimation (from its own start, so a torch lit late plays too) and the burn-out pulse
+	// write their values into the renderers' materials.
 	[Fact]
 	public void MaterialScriptsWriteOffsetsFramesAndFloats()
 	{
@@ -82,6 +83,7 @@ public class DecorationTests
 		Harness.Level(0, 1, 2);
 		Renderer river = One<UVScroll>("river").GetComponent<Renderer>();
 		Renderer torch = One<UVAnimation>("torch").GetComponent<Renderer>();
+		float t0 = (float)Harness.Get(torch.GetComponent<UVAnimation>(), "_startTime");
 		MeshRenderer[] parts = One<OBRELINBurnoutExample>("turret").GetComponentsInChildren<MeshRenderer>();
 		int burnOut = Shader.PropertyToID("_BurnOut");
 		float x0 = river.materials[1].mainTextureOffset.x;
@@ -90,7 +92,7 @@ public class DecorationTests
 		Assert.Equal(Vector2.zero, river.materials[0].mainTextureOffset);
 		for (int f = 0; f < 30; f += 3)
 		{
-			int i = Math.Min((int)(Time.timeSinceLevelLoad * 10), 7);   // played once: the last frame stays
+			int i = Math.Min((int)((Time.timeSinceLevelLoad - t0) * 10), 7);   // played once: the last frame stays
 			Assert.Equal(new Vector2(i % 4 * 0.25f, 0.5f - i / 4 * 0.5f), torch.material.GetTextureOffset("_MainTex"));
 			Assert.Equal(new Vector2(0.25f, 0.5f), torch.material.GetTextureScale("_MainTex"));
 			foreach (MeshRenderer p in parts)
@@ -99,6 +101,11 @@ public class DecorationTests
 		}
 		Engine.Step(150);                                 // the sine is below 0
 		Assert.All(parts, p => Assert.Equal(0f, p.material.GetFloat(burnOut)));
+		UVAnimation late = new GameObject("late torch").AddComponent<UVAnimation>();
+		(late._uvTieX, late._uvTieY) = (4, 2);
+		late.gameObject.AddComponent<MeshRenderer>().sharedMaterial = torch.sharedMaterial;
+		Engine.Step(1);
+		Assert.Equal(new Vector2(0, 0.5f), late.GetComponent<Renderer>().material.GetTextureOffset("_MainTex"));
 	}
 
 	// EnemyChain draws the line to its child while the game runs; PlatformType shows the children of its type.

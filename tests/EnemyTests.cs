@@ -243,9 +243,9 @@ public class EnemyTests
 		Assert.Equal(1, Active<PropItems>());
 		Engine.Step(60);
 		ETCInput.SetAxis("Horizontal", 1); // walk over what fell
-		Assert.True(Until(() => GameRunSetting.getMoney() == 7 * coins, 400));
+		Assert.True(Until(() => GameRunSetting.getMoney() == EnemyControl.Instance.goldDrop.unitPrice * coins, 400));
 		ETCInput.SetAxis("Horizontal", 0);
-		Assert.Equal("" + 7 * coins, GameHUD.Instance.fenshu.text);
+		Assert.Equal("" + EnemyControl.Instance.goldDrop.unitPrice * coins, GameHUD.Instance.fenshu.text);
 		Assert.Equal(items + 1, GameData.itemData[0].num);
 		Assert.False(e.gameObject.activeSelf);
 		Assert.Same(e.gameObject, EnemyPool.Instance.EnemyPop(1));

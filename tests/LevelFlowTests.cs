@@ -190,7 +190,7 @@ public class LevelFlowTests
 		Play(0, 0);
 		GameData.kaiguan_11 = 1;
 		GameData.kaiguan_1 = 1;
-		int gold = GameData.gold;
+		int gold = GameData.gold, potions = GameData.itemData[0].num;
 		Hud.openWin(5);
 		Until(() => Hud.choujiangPanel.activeSelf);
 		Transform card = Hud.choujiangItem[2].transform;
@@ -200,6 +200,7 @@ public class LevelFlowTests
 		Hud.chouqu(2);
 		Hud.chouqu(4);
 		Assert.True(card.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(potions + 2, GameData.itemData[0].num); // the picked card's two potions
 		Assert.Same(Hud.choujiangkapai[2], Hud.choujiangItem[2].sprite);
 		Engine.Step(46);
 		Assert.Equal("x2", card.GetChild(4).GetComponent<Text>().text);
@@ -217,6 +218,8 @@ public class LevelFlowTests
 		Hud.closeChoujiang();
 		Engine.Step(20);
 		Assert.False(Hud.choujiangPanel.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Single(TalkingData.TalkingDataRecord.calls, c => c.StartsWith("TDGAMission.OnCompleted"));
 	}
 
 	[Fact]
