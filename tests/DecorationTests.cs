@@ -88,7 +88,7 @@ public class DecorationTests
 		int burnOut = Shader.PropertyToID("_BurnOut");
 		float x0 = river.materials[1].mainTextureOffset.x;
 		Engine.Step(10);
-		Assert.Equal(x0 + 10 * Time.fixedDeltaTime * 0.5f, river.materials[1].mainTextureOffset.x, 4);
+		Assert.Equal(x0 + 10 * Time.deltaTime * 0.5f, river.materials[1].mainTextureOffset.x, 4);
 		Assert.Equal(Vector2.zero, river.materials[0].mainTextureOffset);
 		for (int f = 0; f < 30; f += 3)
 		{
