@@ -1600,12 +1600,12 @@ public class player : MonoBehaviour
     {
         List<BulletBuff> needBullet = new List<BulletBuff>();
 
-        for (int i = 0; i < BulletData.knifeBuff[knifeID].gunBuff.Count; i++)
+        for (int i = 0; i < knifeBuff.Count; i++)
         {
             GunBuff g = BulletData.knifeBuff[knifeID].gunBuff[i];
             if (Random.Range(0f, 1f) < g.random)
             {
-                needBullet.Add(g.bBuff);
+                needBullet.Add(knifeBuff[i]);
             }
 
         }
@@ -1638,6 +1638,17 @@ public class player : MonoBehaviour
     public void ChangeKnife(int id)
     {
         knifeID = id;
+        knifeBuff.Clear();
+        for (int i = 0; i < BulletData.knifeBuff[knifeID].gunBuff.Count; i++)
+        {
+            knifeBuff.Add(BulletData.knifeBuff[knifeID].gunBuff[i].bBuff);
+        }
+        int kAtk = GameData.jinzhanData[knifeID].getAtk(GameRunSetting.getKnifeLv());
+        knifeATK = (kAtk * (100 + GameData.pifuData[GameRunSetting.getPlayerID()].getKnifeAddAtk_100(GameRunSetting.getPlayerLv()))) / 100;
+        if (GameRunSetting.getGameBuff().type == 2)
+        {
+            knifeATK = knifeATK + ((kAtk * GameRunSetting.getGameBuff().value) / 100);
+        }
 
 		if (GameData.guideProgress < 107 || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level003" || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level005")
 		{

@@ -95,6 +95,16 @@ public class TutorialTests
 		Assert.True(Stick());
 	}
 
+	// The knife on the way replaces the player's knife with its own buffs (knife 1: fire).
+	[Fact]
+	public void KnifePickUpGivesThatKnifesBuffs()
+	{
+		Tutorial<PropItemLJ>();
+		player p = LevelControl.Instance.playerObj;
+		Assert.Equal(1, Harness.Get(p, "knifeID"));
+		Assert.Equal(BulletType.fire, Assert.Single((System.Collections.Generic.List<BulletBuff>)Harness.Get(p, "knifeBuff")).type);
+	}
+
 	[Fact]
 	public void GrenadePackGivesAGrenadeTanksDialogue0AndForcesTheGrenadeClick()
 	{
