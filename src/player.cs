@@ -217,6 +217,7 @@ public class player : MonoBehaviour
             hpBoxAddhp = (int)((long)HpMax * (40 + pifuData.getHpBoxAddHp_100(GameRunSetting.getPlayerLv())) / 100);
                      
 
+            knifeID = GameRunSetting.getKnifeID();
             initKnifeBuff(pifuData);
 
 
@@ -230,7 +231,6 @@ public class player : MonoBehaviour
     {
         knifeBuff.Clear();
 
-        knifeID = GameRunSetting.getKnifeID();
         for (int i = 0; i < BulletData.knifeBuff[knifeID].gunBuff.Count; i++)
         {
             knifeBuff.Add(BulletData.knifeBuff[knifeID].gunBuff[i].bBuff);
@@ -1638,17 +1638,7 @@ public class player : MonoBehaviour
     public void ChangeKnife(int id)
     {
         knifeID = id;
-        knifeBuff.Clear();
-        for (int i = 0; i < BulletData.knifeBuff[knifeID].gunBuff.Count; i++)
-        {
-            knifeBuff.Add(BulletData.knifeBuff[knifeID].gunBuff[i].bBuff);
-        }
-        int kAtk = GameData.jinzhanData[knifeID].getAtk(GameRunSetting.getKnifeLv());
-        knifeATK = (kAtk * (100 + GameData.pifuData[GameRunSetting.getPlayerID()].getKnifeAddAtk_100(GameRunSetting.getPlayerLv()))) / 100;
-        if (GameRunSetting.getGameBuff().type == 2)
-        {
-            knifeATK = knifeATK + ((kAtk * GameRunSetting.getGameBuff().value) / 100);
-        }
+        initKnifeBuff(GameData.pifuData[GameRunSetting.getPlayerID()]);
 
 		if (GameData.guideProgress < 107 || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level003" || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level005")
 		{
