@@ -78,7 +78,7 @@ public class Boss3 : BossBase {
 		maxHp=hp;
 		maxAtk=attack;
 
-		hpDivide2=(int)hp/2;
+		hpDivide2=hp/2;
 		isHp_50=false;
 		isDis=false;
 

@@ -103,7 +103,7 @@ public class BossBase : EnemyBase
         if (thisAudio != null && thisAudio.volume != GameData.yinxiao)
         {
 
-            thisAudio.volume = (float)GameData.yinxiao;
+            thisAudio.volume = GameData.yinxiao;
         }
 
     }
@@ -159,8 +159,7 @@ public class BossBase : EnemyBase
     /// <returns></returns>
     protected float playerEnemyDis()
     {
-        var d = Vector3.Distance(LevelControl.Instance.player.position, transform.position);
-        return d;
+        return Vector3.Distance(LevelControl.Instance.player.position, transform.position);
     }
 
     /// <summary>

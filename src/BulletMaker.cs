@@ -128,7 +128,7 @@ public class BulletMaker : MonoBehaviour
         timeMax_Onecfire = gunMakerData.time_onceFireOver;
         // Example: a 0.3 s burst of 3 bullets gives one bullet every 0.1 s.
         time_OneNumfire = (timeMax_Onecfire) / fireNum;
-        fireNumCurrent = (int)fireNum;
+        fireNumCurrent = fireNum;
 
         gunLv = GameBean.qiangxieBean[gunID].lv;
         // Attack comes from this gun's gunATK row at its current level. With run buff type 1,

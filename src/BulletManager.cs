@@ -57,10 +57,7 @@ public class BulletManager : MonoBehaviour
 
 	public BulletBuff getBulletBuff()
 	{
-		Transform tran = null;
-		tran = spawnPool.Spawn("BulletBuff");
-		BulletBuff bBuff = tran.GetComponent<BulletBuff> ();
-		return bBuff;
+		return spawnPool.Spawn("BulletBuff").GetComponent<BulletBuff> ();
 	}
 
     public void removeBulletBuff( GameObject obj)

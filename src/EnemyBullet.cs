@@ -124,7 +124,6 @@ public class EnemyBullet : MonoBehaviour
         }
 
         varray = new List<Vector3>();
-        int i = 0;
         t = 0;
         do // do- while 第一次必执行
         {

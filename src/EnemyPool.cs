@@ -151,7 +151,6 @@ public class EnemyPool : MonoBehaviour {
 		{
             EnemyInit(id);
 		}
-        GameObject obj = enemyStack[id].Pop() as GameObject;
-		return obj;
+        return enemyStack[id].Pop() as GameObject;
 	}
 }

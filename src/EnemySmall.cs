@@ -1249,7 +1249,7 @@ public class EnemySmall : EnemyBase
         {
             hp_canvas.SetActive(true);
         }
-        hpValue = (float)hp / (float)maxHp;
+        hpValue = (float)hp / maxHp;
         StopCoroutine("HpEffectIE");
         StartCoroutine("HpEffectIE");
         if (!isDestruction && material_this != null)
@@ -1480,8 +1480,7 @@ public class EnemySmall : EnemyBase
         {
             return 0;
         }
-        float distance = Vector3.Distance(transform.position, LevelControl.Instance.player.position);
-        return distance;
+        return Vector3.Distance(transform.position, LevelControl.Instance.player.position);
     }
     private void OnDisable()
     {

@@ -245,14 +245,14 @@ public class QiangxieScript : MonoBehaviour
 				if (this.qiangxiePanelID == 0) {
 						this.qiang1Icon.sprite = this.qiangIconSprite [this.qiangxieID];
 						this.qiang1Icon.transform.localScale = new Vector2 (3f, 3f);
-						((Tweener)this.qiang1Icon.transform.DOScale (0.7f, 0.3f)).SetEase (Ease.OutBounce);
+						this.qiang1Icon.transform.DOScale (0.7f, 0.3f).SetEase (Ease.OutBounce);
 				} else {
-						base.Invoke ("addYindao1", 0.1f);
+						Invoke ("addYindao1", 0.1f);
 						this.qiang2weizhuangbei.SetActive (false);
 						qiang2Icon.gameObject.SetActive(true);
 						this.qiang2Icon.sprite = this.qiangIconSprite [this.qiangxieID];
 						this.qiang2Icon.transform.localScale = new Vector2 (3f, 3f);
-						((Tweener)this.qiang2Icon.transform.DOScale (0.7f, 0.3f)).SetEase (Ease.OutBounce);
+						this.qiang2Icon.transform.DOScale (0.7f, 0.3f).SetEase (Ease.OutBounce);
 				}
 				this.setZhuangbeiStar (this.qiangxiePanelID, GameData.zhuangbei [this.qiangxiePanelID]);
 				this.setHongdian ();
@@ -269,7 +269,7 @@ public class QiangxieScript : MonoBehaviour
 										Gold.Instance.setGold (-GameData.qiangxieData [this.qiangxieID].upPrice [GameBean.qiangxieBean[this.qiangxieID].lv]);
 										this.xx [this.qiangxieID, GameBean.qiangxieBean[this.qiangxieID].lv].SetActive (true);
 										GameBean.qiangxieBean[this.qiangxieID].lv++;
-										base.Invoke ("addYindao2", 0.1f);
+										Invoke ("addYindao2", 0.1f);
 										SaveData.save ();
 										this.showUpdata ();
 										this.setHongdian ();
@@ -356,8 +356,8 @@ public class QiangxieScript : MonoBehaviour
 				this.danrong.text = (GameData.qiangxieData [this.qiangxieID].zidanMax [GameBean.qiangxieBean[this.qiangxieID].lv]).ToString ();
 				this.texing.text = string.Empty + GameData.qiangxieData [this.qiangxieID].texing;
 				this.power.text = "战斗力：" + GameData.qiangxieData [this.qiangxieID].power [GameBean.qiangxieBean[this.qiangxieID].lv];
-				this.shanghaiTiao.DOFillAmount ((float)((float)GameBean.qiangxieBean[this.qiangxieID].lv * 1f) / 5f, 0.2f);
-				this.danrongTiao.DOFillAmount ((float)((float)GameBean.qiangxieBean[this.qiangxieID].lv * 1f) / 5f, 0.2f);
+				this.shanghaiTiao.DOFillAmount (GameBean.qiangxieBean[this.qiangxieID].lv / 5f, 0.2f);
+				this.danrongTiao.DOFillAmount (GameBean.qiangxieBean[this.qiangxieID].lv / 5f, 0.2f);
 				if (GameBean.qiangxieBean[this.qiangxieID].yongyou == 0) {
 						this.goumai.gameObject.SetActive (true);
 						this.buyType.sprite = this.upTypeSprite [GameData.qiangxieData [this.qiangxieID].buyType];
@@ -501,7 +501,7 @@ public class QiangxieScript : MonoBehaviour
 				this.showPlayer.transform.GetChild (0).GetComponent<player> ().changeGunID_Item (GameData.zhuangbei [id]);
 				this.qiangxiePanelID = id;
 				if (!this.isQianxiePanle) {
-						(((Tweener)(this.qiangxiePanel.GetComponent<RectTransform> ().DOAnchorPosX (0f, 0.3f, false))).SetEase (Ease.OutBounce)).OnComplete (delegate() {
+						this.qiangxiePanel.GetComponent<RectTransform> ().DOAnchorPosX (0f, 0.3f, false).SetEase (Ease.OutBounce).OnComplete (delegate() {
 								addYindao ();
 						});
 						this.isQianxiePanle = true;
@@ -540,7 +540,7 @@ public class QiangxieScript : MonoBehaviour
 		{
 				Music.Instance ().playSound ("UIButton");
 				this.showPlayer.SetActive (false);
-				((Tweener)this.qiangxiePanel.GetComponent<RectTransform> ().DOAnchorPosX (-854f, 0.3f, false)).SetEase (Ease.OutBounce);
+				this.qiangxiePanel.GetComponent<RectTransform> ().DOAnchorPosX (-854f, 0.3f, false).SetEase (Ease.OutBounce);
 				this.isQianxiePanle = false;
 		}
 
