@@ -25,7 +25,7 @@ public class EnemySmall : EnemyBase
     private float patrolTime = 0;
     private float standbyTime = 0;
     //动画
-    public new Animation anim;
+    public Animation anim;
     protected Transform transform_this;
     protected Material material_this;
     protected GameObject atkBox;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 public class FrameworkInit : MonoBehaviour
 {

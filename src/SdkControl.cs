@@ -198,7 +198,7 @@ public class SdkControl : MonoBehaviour
 	{
 		SdkControl._Instance = this;
 		this.getUserInfo();
-		Debug.Log("SdkControl--->Start name==" + base.name);
+		Debug.Log("SdkControl--->Start name==" + name);
 	}
 
 	private void getUserInfo()
@@ -271,27 +271,24 @@ public class SdkControl : MonoBehaviour
 
 	public void setUid(string uid)
 	{
-		string[] array = uid.Split(new char[]
-		{
-			'~'
-		});
-		MyData.myUid = array[0].Trim();
-		MyData.gameVer = array[1].Trim();
-		MyData.gameCid = array[2].Trim();
-		MyData.gameUid = array[3].Trim();
-		MyData.merchant = array[4].Trim();
-		base.StartCoroutine(MyHttp.Instance.GetCS());
-		base.StartCoroutine(MyHttp.Instance.GetMailList());
-		base.StartCoroutine(MyHttp.Instance.GetNotice());
+		string[] uidParts = uid.Split('~');
+		MyData.myUid = uidParts[0].Trim();
+		MyData.gameVer = uidParts[1].Trim();
+		MyData.gameCid = uidParts[2].Trim();
+		MyData.gameUid = uidParts[3].Trim();
+		MyData.merchant = uidParts[4].Trim();
+		StartCoroutine(MyHttp.Instance.GetCS());
+		StartCoroutine(MyHttp.Instance.GetMailList());
+		StartCoroutine(MyHttp.Instance.GetNotice());
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			TalkingDataGA.OnStart("YOUR_TALKINGDATA_APP_ID", MyData.gameCid);
-			TDGAAccount tDGAAccount = TDGAAccount.SetAccount(MyData.myUid);
+			TDGAAccount.SetAccount(MyData.myUid);
 		}
 		Debug.Log("正常获取到 setUid===" + uid);
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			base.StartCoroutine(this.initAllSDK());
+			StartCoroutine(this.initAllSDK());
 		}
 	}
 
