@@ -211,12 +211,12 @@ public class EnemyControl : MonoBehaviour
             GoodsDrop wordInfo = new GoodsDrop();//创建掉落物品
             wordInfo.name = wordArray[0];
 
-            string[] array = wordArray[1].Split(',');//分割ID数组们
+            string[] ids = wordArray[1].Split(',');//分割ID数组们
 
             wordInfo.idArray = new List<int>();//创建掉落物品ID数组容器
-            for (int j = 0; j < array.Length; j++)//装入容器
+            for (int j = 0; j < ids.Length; j++)//装入容器
             {
-                wordInfo.idArray.Add(int.Parse(array[j]));
+                wordInfo.idArray.Add(int.Parse(ids[j]));
 
             }
 

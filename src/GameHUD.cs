@@ -313,22 +313,22 @@ public class GameHUD : MonoBehaviour {
 
     //换枪
     public void changeGun() {
-        int[] array = GameData.zhuangbei;//装备中的枪
-        if(array.Length == 1) {
+        int[] zhuangbei = GameData.zhuangbei;//装备中的枪
+        if(zhuangbei.Length == 1) {
             GameData.Instance.openTips("未装备其他武器");
             return;
-        }else if(array.Length > 1) {
+        }else if(zhuangbei.Length > 1) {
             isSecond = !isSecond;
             if(isSecond == true) {
-                if(array[1] < 0) {
+                if(zhuangbei[1] < 0) {
                     GameData.Instance.openTips("未装备其他武器");
                     isSecond = !isSecond;
                     return;
                 }
-                LevelControl.Instance.playerObj.changeGunID_Item(array[1]);
+                LevelControl.Instance.playerObj.changeGunID_Item(zhuangbei[1]);
                 GameData.currentSlot = 1;//设置当前武器为副武器
             } else {
-                LevelControl.Instance.playerObj.changeGunID_Item(array[0]);
+                LevelControl.Instance.playerObj.changeGunID_Item(zhuangbei[0]);
                 GameData.currentSlot = 0;//设置当前武器为主武器
             }
         }
