@@ -42,31 +42,31 @@ public class PropItems : MonoBehaviour
             case PropType.item_addhp:
                 LevelControl.Instance.playerObj.setHit_100(10f, 0, null);
                 Music.Instance().playOtherSound(SoundName.Heal);
-                LevelControl.Instance.playerObj.setOpenEff(5);
+                LevelControl.Instance.playerObj.setOpenEff(player.EFF5_AddHP);
                 break;
             case PropType.item_addBullet:
                 LevelControl.Instance.playerObj.setAddGunBullet();
                 Music.Instance().playOtherSound(SoundName.Pickup);
-                LevelControl.Instance.playerObj.setOpenEff(6);
+                LevelControl.Instance.playerObj.setOpenEff(player.EFF6_AddBullet);
                 break;
             case PropType.item_addGrenades:
                 GameData.itemData[2].num += 1;
                 Music.Instance().playOtherSound(SoundName.Pickup);
                 GameData.setChengjiu(7, 1, 0);
-                LevelControl.Instance.playerObj.setOpenEff(7);
+                LevelControl.Instance.playerObj.setOpenEff(player.EFF7_allBox);
                 GameHUD.Instance.setItemNum();
                 break;
             case PropType.item_addHpBox:
                 GameData.itemData[0].num += 1;
                 Music.Instance().playOtherSound(SoundName.Pickup);
                 GameData.setChengjiu(6, 1, 0);
-                LevelControl.Instance.playerObj.setOpenEff(7);
+                LevelControl.Instance.playerObj.setOpenEff(player.EFF7_allBox);
                 GameHUD.Instance.setItemNum();
                 break;
 			case PropType.item_addMissileBox:
 				GameData.itemData[1].num += 1;
 				Music.Instance().playOtherSound(SoundName.Pickup);
-					LevelControl.Instance.playerObj.setOpenEff(7);
+					LevelControl.Instance.playerObj.setOpenEff(player.EFF7_allBox);
 				GameHUD.Instance.setItemNum();
 				break;
         }

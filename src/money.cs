@@ -47,7 +47,7 @@ public class money : MonoBehaviour {
     {
 		addFlyMoney();
         Music.Instance().playOtherSound(SoundName.Pickup);
-        LevelControl.Instance.playerObj.setOpenEff(7);
+        LevelControl.Instance.playerObj.setOpenEff(player.EFF7_allBox);
         remove();
     }
     public void addFlyMoney()
