@@ -1,4 +1,4 @@
-// Issue 12: the level dressing, the sound manager and the test scripts, in the scenes host/ places them.
+// The level dressing, the sound manager and the test scripts, in the scenes host/ places them.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 7: enemies and bosses in the level scenes host/ builds.
+// Enemies and bosses in the level scenes host/ builds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -280,7 +280,7 @@ public class EnemyTests
 		Assert.Equal((chest.maxHp - chest.maxHp / 50, 1), (chest.hp, Active<money>()));
 	}
 
-	// Issue 4's mechanism: a pick-up that the hero touches adds its item and goes back to the pool.
+	// A pick-up that the hero touches adds its item and goes back to the pool.
 	[Fact]
 	public void TakenDropAddsItsItem()
 	{

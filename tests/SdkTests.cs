@@ -1,4 +1,4 @@
-// Sign-in, server sync, billing and analytics on the Android stand-in (issue 10), and the lobby's paid grants (issue 9).
+// Sign-in, server sync, billing and analytics on the Android stand-in, and the lobby's paid grants.
 using System;
 using System.IO;
 using System.Linq;
