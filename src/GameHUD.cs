@@ -1005,23 +1005,7 @@ public class GameHUD : MonoBehaviour {
         choujiangItem[id].sprite = choujiangkapai[2];
         randItem(0, id);
         // The picked card is the player's; buyOk grants the other five.
-        switch(zhongjiangType[id]) {
-            case 0:
-                Gold.Instance.setGold(zhongjiangNum[id]);
-                break;
-            case 1:
-                Diamond.Instance.setDiamond(zhongjiangNum[id]);
-                break;
-            case 2:
-                GameData.itemData[0].num += zhongjiangNum[id];
-                break;
-            case 3:
-                GameData.itemData[1].num += zhongjiangNum[id];
-                break;
-            case 4:
-                GameData.itemData[2].num += zhongjiangNum[id];
-                break;
-        }
+        addJiangli(id);
         SaveData.save();
 
         while(true) {
@@ -1173,52 +1157,57 @@ public class GameHUD : MonoBehaviour {
     public void buyOk() {
         for(int a = 0; a < 6; a++) {
             if(a != choujiangID1) {
-                switch(zhongjiangType[a]) {
-                    case 0:
-                        Gold.Instance.setGold(zhongjiangNum[a]);
-                        break;
-                    case 1:
-                        Diamond.Instance.setDiamond(zhongjiangNum[a]);
-                        break;
-                    case 2:
-                        GameData.itemData[0].num += zhongjiangNum[a];
-                        break;
-                    case 3:
-                        GameData.itemData[1].num += zhongjiangNum[a];
-                        break;
-                    case 4:
-                        GameData.itemData[2].num += zhongjiangNum[a];
-                        break;
-                    case 5:
-                    case 6:
-                    case 7:
-                    case 8:
-                    case 9:
-                    case 10:
-                    case 11:
-                    case 12:
-                    case 13:
-                    case 14:
-                    case 15:
-                    case 16:
-                    case 17:
-                    case 18:
-                    case 19:
-                    case 20:
-                        GameBean.qiangxieBean[zhongjiangType[a] - 4].yongyou = 1;
-                        GameBean.qiangxieBean[zhongjiangType[a] - 4].isNew = 1;
-                        break;
-                    case 21:
-                    case 22:
-                        GameBean.pifuBean[zhongjiangType[a] - 20].yongyou = 1;
-                        GameBean.pifuBean[zhongjiangType[a] - 20].isNew = 1;
-                        break;
-                }
+                addJiangli(a);
             }
         }
         GameData.Instance.openTips("奖励已全部获取");
         SaveData.save();
         closeChoujiang();
+    }
+
+    //发放第id张牌的奖励
+    void addJiangli(int id) {
+        switch(zhongjiangType[id]) {
+            case 0:
+                Gold.Instance.setGold(zhongjiangNum[id]);
+                break;
+            case 1:
+                Diamond.Instance.setDiamond(zhongjiangNum[id]);
+                break;
+            case 2:
+                GameData.itemData[0].num += zhongjiangNum[id];
+                break;
+            case 3:
+                GameData.itemData[1].num += zhongjiangNum[id];
+                break;
+            case 4:
+                GameData.itemData[2].num += zhongjiangNum[id];
+                break;
+            case 5:
+            case 6:
+            case 7:
+            case 8:
+            case 9:
+            case 10:
+            case 11:
+            case 12:
+            case 13:
+            case 14:
+            case 15:
+            case 16:
+            case 17:
+            case 18:
+            case 19:
+            case 20:
+                GameBean.qiangxieBean[zhongjiangType[id] - 4].yongyou = 1;
+                GameBean.qiangxieBean[zhongjiangType[id] - 4].isNew = 1;
+                break;
+            case 21:
+            case 22:
+                GameBean.pifuBean[zhongjiangType[id] - 20].yongyou = 1;
+                GameBean.pifuBean[zhongjiangType[id] - 20].isNew = 1;
+                break;
+        }
     }
 
     public void huanqiang() {
